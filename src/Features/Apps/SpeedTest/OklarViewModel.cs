@@ -1,0 +1,20 @@
+using ImageEditor.Views;
+using VELVERO.ExtensionModels;
+using VELVERO.Helpers;
+using VELVERO.Utilities;
+using Microsoft.Maui.Media;
+using Microsoft.Maui.Networking;
+
+namespace VELVERO.Features.Apps.SpeedTest;
+
+/// <summary>
+/// Has no members; the page binds EvaluateJavascript on itself.
+/// </summary>
+public class OklarViewModel
+{
+
+    public OklarViewModel()
+    {
+
+    }
+}

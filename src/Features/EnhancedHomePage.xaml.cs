@@ -1,0 +1,15 @@
+using VELVERO.Models;
+using VELVERO.Services;
+using VELVERO.Views;
+
+namespace VELVERO.Features;
+
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class EnhancedHomePage : ContentPage
+{
+    public EnhancedHomePage()
+    {
+        // Builds the three-row grid from XAML; call before touching its elements.
+        InitializeComponent();
+    }
+}
