@@ -6,7 +6,7 @@ public class Constants
     /// Every endpoint below is built from this one base, so changing it moves all of them; the
     /// trailing slash is relied on when names are appended.
     /// </summary>
-    private static string path = "https://selfservice.example/api/";
+    private static string path => Environment.GetEnvironmentVariable("VELVERO_API") ?? "https://selfservice.example/api/";
     public static string BaseApiAddress => $"{path}admin/";
 
     /// <summary>
