@@ -7,6 +7,7 @@ public class Constants
     /// trailing slash is relied on when names are appended.
     /// </summary>
     private static string path => Environment.GetEnvironmentVariable("VELVERO_API") ?? "https://selfservice.example/api/";
+    public static string API => $"{path}";
     public static string BaseApiAddress => $"{path}admin/";
 
     /// <summary>

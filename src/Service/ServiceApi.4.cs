@@ -5,7 +5,6 @@ using Acr.UserDialogs;
 using CommunityToolkit.Maui;
 using VELVERO.Helpers;
 using Microsoft.Maui.Networking;
-using VELVERO.Extentions;
 using VELVERO.Models;
 using Newtonsoft.Json;
 

@@ -11,7 +11,7 @@ namespace VELVERO.Service
     /// alert itself and returns a placeholder value instead of throwing, so callers must recognise
     /// the placeholder rather than wrap calls in try/catch.
     /// </summary>
-    public class ServiceApi
+    public partial class ServiceApi
     {
         public async Task<ObservableCollection<Store>> GetStoresTask()
         {
