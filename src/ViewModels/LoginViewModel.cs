@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Input;
 using VELVERO.Features.Design2;
-using VELVERO.Response.ApiManager;
 
 namespace VELVERO.ViewModels;
 

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using VELVERO.Annotations;
 using VELVERO.Models;
-using VELVERO.Response.ApiManager;
 using VELVERO.Service;
 
 namespace VELVERO.ViewModels;

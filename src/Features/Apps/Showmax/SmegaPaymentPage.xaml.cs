@@ -1,6 +1,5 @@
 using Microsoft.Maui.Devices;
 using VELVERO.BasePage;
-using VELVERO.Controls;
 using VELVERO.CustomisedUIs.CustomAlerts;
 using VELVERO.CustomisedUIs.TextInputLayout;
 using VELVERO.Features.Sections.Events;

@@ -1,4 +1,3 @@
-using VELVERO.Controls;
 using VELVERO.Features.KYC.SubscriberReg;
 using VELVERO.Features.KYC.ViewModels;
 using CommunityToolkit.Maui.Core.Extensions;

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Http;
 using Microsoft.Maui.Controls;
-using VELVERO.Controls;
 using VELVERO.Features.KYC.SubscriberReg.Minor;
 using Microsoft.Maui.Controls.Internals;
 using VELVERO.Helpers;
