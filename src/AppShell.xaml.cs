@@ -1,10 +1,5 @@
 using VELVERO.Features.Apps.Investor;
-using VELVERO.Features.Meter_transfer_requests;
-using VELVERO.Features.Payment.CitySwitch;
-using VELVERO.Features.Payment.Selfcare;
-using VELVERO.Features.Selfcare;
 using VELVERO.Features.Shop;
-using VELVERO.Features.Templates;
 using VELVERO.Pages;
 using VELVERO.Service;
 

@@ -1,9 +1,3 @@
-using VELVERO.Features.Apps.Analytics;
-using VELVERO.Features.Apps.BetweenUs;
-using VELVERO.Features.Apps.Clustering;
-using VELVERO.Features.Apps.CovidPass;
-using VELVERO.Features.Apps.Freebies;
-using VELVERO.Features.Apps.Reminders;
 using VELVERO.Features.Apps.StoreLocator;
 using System;
 using Microsoft.Maui;

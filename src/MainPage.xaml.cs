@@ -12,8 +12,6 @@ using SkiaSharp.Extended.UI.Controls;
 
 using System.Security.Cryptography;
 using System.Net.NetworkInformation;
-using VELVERO.DataModels;
-using MopupPages;
 using Maui.DataGrid;
 using Syncfusion.Maui.ImageEditor;
 

@@ -1,7 +1,5 @@
-using VELVERO.Features.Apps.SalesAgents;
 using VELVERO.Features.Apps.StoreLocator;
 using VELVERO.Models;
-using VELVERO.UserControl;
 using CommunityToolkit.Maui.Core;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Layouts;

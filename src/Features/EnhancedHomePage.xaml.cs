@@ -1,6 +1,4 @@
 using VELVERO.Models;
-using VELVERO.Services;
-using VELVERO.Views;
 
 namespace VELVERO.Features;
 

@@ -1,13 +1,5 @@
 using System;
 using VELVERO.Features.Account.Details;
-using VELVERO.Pages.Paybill;
-using VELVERO.Features.Paybill;
-using VELVERO.Pages.BuyBundle;
-using VELVERO.Pages.BuyGoods;
-using VELVERO.Pages.SendMoney;
-using VELVERO.Resx;
-using VELVERO.Features.Account.Login;
-using VELVERO.Features.Account.Index;
 
 namespace VELVERO.Pages;
 

@@ -1,27 +1,14 @@
 using System.Windows.Input;
 using Mopups.Services;
-using VELVERO.Features.Apps.CUG;
-using VELVERO.Features.IptvAccounts;
 using VELVERO.Features.Shop.Postpaid.Mobile;
-using VELVERO_Shop.Model;
 using VELVERO.Features.Design1;
 using VELVERO.Features.Apps.FastConnect;
 using VELVERO.Features.Apps.Vandalism;
-using VELVERO.Features.Events;
-using VELVERO.Features.HomePage;
-using VELVERO.Features.More.ChangeLanguage;
-using VELVERO.Features.More.Loyalty;
-using VELVERO.Features.More.YourFeedback;
-using VELVERO.Features.Onboarding.Registration;
 using VELVERO.Features.Shop.Prepaid.Mobile;
-using VELVERO_Shop.Models;
-using VELVERO_Shop.View;
-using VELVERO.Features.Apps.Submenu;
 using VELVERO.Models;
 using VELVERO.Service;
 using VELVERO.ViewModel;
 using VELVERO.Features.Shop.Prepaid.Mobile;
-using VELVERO.Features.More;
 using static VELVERO.Pages.VelveroTouchSpotDetailsPage;
 using VELVERO.Features.Apps.SpeedTest;
 

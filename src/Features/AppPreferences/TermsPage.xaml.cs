@@ -1,5 +1,3 @@
-using VELVERO.UserControls.CustomPrompt;
-using VELVERO.UserControls;
 
 namespace VELVERO.Features.AppPreferences;
 

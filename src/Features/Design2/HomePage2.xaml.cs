@@ -1,8 +1,6 @@
-using VELVERO.Features.Billing.AccountsBill;
 using VELVERO.Features.Login.LoginScreen;
 using VELVERO.Helpers;
 using Microsoft.Maui.Controls;
-using VELVERO.Home;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Maps;
 

@@ -1,4 +1,3 @@
-using VELVERO.Features.Design2.ViewModels.methods;
 using VELVERO.Helpers;
 
 using FFImageLoading;

@@ -1,7 +1,6 @@
 using VELVERO.ExtensionModels;
 using VELVERO.Features.Login.LoginScreen.Modals;
 using VELVERO.Models;
-using VELVERO.Screens;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Mopups.Services;

@@ -4,7 +4,6 @@ using VELVERO.Features.Account;
 using VELVERO.Features.Promotions.Competitions;
 using VELVERO.Features.Promotions.Offers;
 using VELVERO.Models;
-using VELVERO.Shared.ViewModel;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Devices;
 

@@ -1,10 +1,4 @@
-using VELVERO.Features.OffuseData;
-using VELVERO.ResponseModel;
-using VELVERO.TempTransfers;
-using VELVERO.Features.Login.LoginRequestModel;
-using VELVERO.Features.LoginScreen;
 using VELVERO.Features.Offline;
-using VELVERO.Features.VoucherVELVERO;
 
 namespace VELVERO.Features.WalkThrough;
 [XamlCompilation(XamlCompilationOptions.Compile)]

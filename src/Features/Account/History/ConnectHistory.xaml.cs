@@ -1,4 +1,3 @@
-using VELVERO.Features.Wallet.TopUp;
 using Mopups.Services;
 using System;
 using Microsoft.Maui.Platform;

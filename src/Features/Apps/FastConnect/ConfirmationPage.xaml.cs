@@ -2,8 +2,6 @@ using System;
 using System.Net.Http.Json;
 using System.Net.Mime;
 using System.Text.Json;
-using VELVERO.Extra;
-using VELVERO.Extra.UIConvertor;
 using VELVERO.Helpers;
 using VELVERO.Models;
 using VELVERO.Service;

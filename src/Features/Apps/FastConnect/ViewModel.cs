@@ -1,6 +1,5 @@
 using VELVERO.Service;
 using System;
-using VELVERO.Data;
 using VELVERO.Models;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VELVERO.Common.Services;
 using VELVERO.Models;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Net.Http;
 using System.Numerics;
 using VELVERO.Annotations;
-using VELVERO.Core;
-using VELVERO.Core.Extensions;
 using VELVERO.Service;
 using VELVERO.Models;
 using CommunityToolkit.Maui.Core.Extensions;

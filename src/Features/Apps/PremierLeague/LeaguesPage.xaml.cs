@@ -1,5 +1,4 @@
 using VELVERO.Features.Apps.PremierLeague.ViewModels;
-using VELVERO.Features.Users;
 using VELVERO.Models;
 using System;
 

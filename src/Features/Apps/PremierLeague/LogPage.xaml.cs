@@ -1,10 +1,7 @@
-using VELVERO.Components;
 using VELVERO.Features.Apps.PremierLeague.ViewModels;
-using VELVERO.Features.Apps.PremierLeague.Views;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
-using static VELVERO.Features.Apps.PremierLeague.PLDashboard;
 using static Maui.DataGrid.DataGridColumn;
 
 namespace VELVERO.Features.Apps.PremierLeague

@@ -1,6 +1,4 @@
-using VELVERO.CustomStyles;
 using VELVERO.Models;
-using VELVERO.Services;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;

@@ -1,11 +1,5 @@
-using VELVERO.Features.Apps.Services;
-using VELVERO.Features.Apps.Transactions;
 using VELVERO.Helpers;
 using VELVERO.Models;
-using VELVERO.Pages.HomePage.Bundles.Services;
-using VELVERO.Pages.Prepaid;
-using VELVERO.Pages.Transactions;
-using VELVERO.Services;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using System;

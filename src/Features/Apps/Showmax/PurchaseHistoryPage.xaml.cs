@@ -1,5 +1,3 @@
-using VELVERO.Features.Apps.Showmax.ViewModel;
-using VELVERO.Features.Apps.Showmax.ViewModel.Filter;
 using CollectionView = Microsoft.Maui.Controls.CollectionView;
 
 namespace VELVERO.Features.Apps.Showmax;

@@ -1,6 +1,3 @@
-using VELVERO.Core;
-using VELVERO.Core.Messages;
-using VELVERO.Core.Utilities;
 using VELVERO.Models;
 using CommunityToolkit.Maui.Views;
 using CommunityToolkit.Maui.Alerts;

@@ -1,12 +1,6 @@
 using Microsoft.Maui.Devices;
-using VELVERO.BasePage;
-using VELVERO.CustomisedUIs.CustomAlerts;
-using VELVERO.CustomisedUIs.TextInputLayout;
-using VELVERO.Features.Sections.Events;
 using VELVERO.Models;
 using VELVERO.Service;
-using VELVERO.Titanium.VelveroMemory;
-using VELVERO.ViewManagers;
 using System.Security.Cryptography;
 using Application = Microsoft.Maui.Controls.Application;
 using Color = Microsoft.Maui.Graphics.Color;

@@ -1,10 +1,7 @@
-using ImageEditor.Views;
 using Acr.UserDialogs;
 using VELVERO.ExtensionModels;
 using VELVERO.Helpers;
 using VELVERO.Models;
-using VELVERO.Services;
-using VELVERO.Utilities;
 using VELVERO.ViewModels;
 using System;
 using System.Linq;

@@ -1,7 +1,5 @@
-using ImageEditor.Views;
 using VELVERO.ExtensionModels;
 using VELVERO.Helpers;
-using VELVERO.Utilities;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
 

@@ -1,5 +1,4 @@
 using VELVERO.Models;
-using VELVERO.Deps;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Maps;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
 using VELVERO.Annotations;
-using VELVERO.Interfaces;
 using VELVERO.Models;
 using VELVERO.Service;
 using VELVERO.Features.Apps.Vandalism;

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using VELVERO.Features.KYC.ViewModels;
-using VELVERO.Features.KYC.Views;
 using Mopups.Services;
 using System;
 using System.Windows.Input;

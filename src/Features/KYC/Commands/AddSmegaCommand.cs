@@ -1,10 +1,5 @@
 using Acr.UserDialogs;
-using VELVERO.Features.KYC.Api;
-using VELVERO.Features.KYC.Enums;
-using VELVERO.Features.KYC.Models;
 using VELVERO.Features.KYC.ViewModels;
-using VELVERO.Features.KYC.Views;
-using VELVERO.Features.KYC.Views.Kyc.Mdlive;
 using VELVERO.Helpers;
 using VELVERO.Service;
 using Mopups.Services;

@@ -1,9 +1,5 @@
 using Acr.UserDialogs;
-using VELVERO.Features.KYC.Api;
-using VELVERO.Features.KYC.Enums;
-using VELVERO.Features.KYC.Service;
 using VELVERO.Features.KYC.ViewModels;
-using VELVERO.Features.KYC.Views;
 using VELVERO.Helpers;
 using VELVERO.Service;
 using System;

@@ -1,7 +1,5 @@
-using VELVERO.Features.ForgotPin;
 using VELVERO.Helpers;
 using VELVERO.Models;
-using VELVERO.Pages.ResetPin;
 using VELVERO.Service;
 
 namespace VELVERO.Features.KYC.SIMSWAP;

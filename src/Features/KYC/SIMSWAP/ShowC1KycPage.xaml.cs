@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
-using VELVERO.Components;
 using VELVERO.Features.Design2;
-using Java.Security.Cert;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.ApplicationModel;
@@ -19,7 +17,6 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Platform;
 
 using VELVERO.Helpers;
-using VELVERO.Features.ManageNums;
 using VELVERO.Models;
 
 namespace VELVERO.Features.KYC.SIMSWAP

@@ -5,11 +5,8 @@ using CommunityToolkit.Maui.Converters;
 using Color = Microsoft.Maui.Graphics.Color;
 using Font = Microsoft.Maui.Font;
 using Rectangle = Microsoft.Maui.Graphics.Rect;
-using CarouselView = VELVERO.CustomControl.CarouselView;
 
-using VELVERO.Model.KYCImageProcessingModels;
 
-using VELVERO.Features.Dashboard;
 
 using VELVERO.Features.Design2;
 

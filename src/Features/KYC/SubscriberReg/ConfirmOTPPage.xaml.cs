@@ -1,11 +1,9 @@
-using VELVERO.Factory;
 using VELVERO.Helpers;
 using VELVERO.Models;
 using VELVERO.Service;
 using System;
 using System.Net.Http.Json;
 using CommunityToolkit.Maui.Extensions;
-using VELVERO.Behaviors;
 
 namespace VELVERO.Features.KYC.SubscriberReg;
 

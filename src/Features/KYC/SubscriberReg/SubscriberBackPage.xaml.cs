@@ -2,7 +2,6 @@ using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Acr.UserDialogs;
-using VELVERO.Features.KYC.Residential;
 using VELVERO.Helpers;
 using FFImageLoading;
 using FFImageLoading.Cache;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using VELVERO.ClassFunctions;
-using VELVERO.Database;
 using VELVERO.Features.KYC.ViewModels;
 using VELVERO.Models;
 using Microsoft.Maui.Controls;

@@ -11,7 +11,6 @@ using Microsoft.Maui.Controls;
 using Application = Microsoft.Maui.Controls.Application;
 using VELVERO.Features.Login.LoginScreen.Views;
 using VELVERO.Features.Login.LoginScreen.Modals;
-using VELVERO.Features.Login.LoginScreen.Converters;
 using Mopups;
 
 

@@ -2,7 +2,6 @@ using System;
 using VELVERO.Features.Login;
 using VELVERO.Helpers;
 using VELVERO.Models;
-using VELVERO.Views;
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using FFImageLoading;
@@ -14,7 +13,6 @@ using Application = Microsoft.Maui.Controls.Application;
 using CollectionView = Microsoft.Maui.Controls.CollectionView;
 using GridItemsLayout = Microsoft.Maui.Controls.GridItemsLayout;
 using StackLayout = Microsoft.Maui.Controls.StackLayout;
-using ViewModel = VELVERO.ViewModels.Portfolio.CompetitionsVM;
 
 namespace VELVERO.Features.Promotions.Competitions
 {

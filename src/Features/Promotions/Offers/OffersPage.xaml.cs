@@ -1,4 +1,3 @@
-using VELVERO.Components.Dashboards;
 using VELVERO.Features.Promotions.Competitions;
 using Microsoft.Maui.Devices;
 

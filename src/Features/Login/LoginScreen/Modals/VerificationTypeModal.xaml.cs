@@ -1,5 +1,4 @@
 using VELVERO.ExtensionModels;
-using VELVERO.Features.Bill.View.Distro.Modal;
 using VELVERO.Models;
 using VELVERO.Service;
 using Microsoft.Maui.Controls;

@@ -1,4 +1,3 @@
-using VELVERO.Features.Modals;
 using VELVERO.Helpers;
 using VELVERO.Models;
 using Newtonsoft.Json;

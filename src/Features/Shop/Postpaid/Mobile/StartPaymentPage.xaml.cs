@@ -1,11 +1,6 @@
 using VELVERO.Features.AppPreferences;
 using VELVERO.Features.Shop.Postpaid.Mobile.ViewModels;
 using CommunityToolkit.Maui.Core.Extensions;
-using VELVERO.Plugin.ExceptionControl;
-using VELVERO.Shared;
-using VELVERO.Shared.Helper;
-using VELVERO.Shared.Models.Request;
-using VELVERO.Shared.Models.Response;
 using Microcharts;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Controls;

@@ -5,7 +5,6 @@ using VELVERO.Features.Apps.Showmax;
 using VELVERO.Features.SMEGA;
 using VELVERO.Models;
 using VELVERO.Service;
-using VELVERO.Shared;
 using CommunityToolkit.Maui.Views;
 using Device = Microsoft.Maui.Controls.Device;
 using DeviceInfo = Microsoft.Maui.Devices.DeviceInfo;
