@@ -29,10 +29,10 @@ public partial class CompanyContactPage : ContentPage
         PassportExpiryDateGrid.IsVisible = false;
         
     }
-    private void SubscriberNationality_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void SubscriberNationality_OnSelectionChanged(object sender, EventArgs e)
     {
-        // An empty selection or any country other than "Botswana" shows the foreigner fields.
-        if ((e.CurrentSelection?.FirstOrDefault() as VELVERO.Models.Country)?.Name == "Botswana")
+        // No selection or any country other than "Botswana" shows the foreigner fields.
+        if ((subscriberNationality.SelectedItem as VELVERO.Models.Country)?.Name == "Botswana")
         {
             ShowMotswana();
         }

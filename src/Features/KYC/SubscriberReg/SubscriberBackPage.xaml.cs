@@ -142,13 +142,13 @@ public partial class SubscriberBackPage : ContentPage
         if (manufacturer == "HUAWEI")
         {
             if (OSVer.Major < 7)
-                Application.Current.MainPage = new NavigationPage(new Subscriberform4Page());
+                Application.Current.MainPage = new NavigationPage(new Subscriberform3Page());
             else
-                await Navigation.PushAsync(new Subscriberform4Page());
+                await Navigation.PushAsync(new Subscriberform3Page());
         }
         else
         {
-            await Navigation.PushAsync(new Subscriberform4Page());
+            await Navigation.PushAsync(new Subscriberform3Page());
         }
 
     }

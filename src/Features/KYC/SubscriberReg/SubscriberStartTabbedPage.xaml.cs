@@ -85,12 +85,10 @@ public partial class SubscriberStartTabbedPage : ContentPage
 
     }
 
-    private void SubscriberNationality_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void SubscriberNationality_OnSelectionChanged(object sender, EventArgs e)
     {
-        // A null or empty selection gives a null country, which falls through to the foreigner
-        // layout.
-        var CurrentSelection = (IReadOnlyList<object>)e.CurrentSelection;
-        Country ThisCountry = CurrentSelection?.FirstOrDefault() as Country;
+        // No selection gives a null country, which falls through to the foreigner layout.
+        Country ThisCountry = subscriberNationality.SelectedItem as Country;
             // Exact, case-sensitive name match; any other spelling is treated as foreign.
             if (ThisCountry?.Name == "Botswana")
             {

@@ -236,16 +236,16 @@ public partial class Subscriberform3Page
         {
             if (androidVersion.Major < 7)
             {
-                Application.Current.MainPage = new NavigationPage(new SubscriberStartPage());
+                Application.Current.MainPage = new NavigationPage(new SubscriberStartTabbedPage());
             }
             else
             {
-                await Navigation.PushAsync(new SubscriberStartPage());
+                await Navigation.PushAsync(new SubscriberStartTabbedPage());
             }
         }
         else
         {
-            await Navigation.PushAsync(new SubscriberStartPage());
+            await Navigation.PushAsync(new SubscriberStartTabbedPage());
         }
     }
 

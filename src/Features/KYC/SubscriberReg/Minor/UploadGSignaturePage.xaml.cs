@@ -169,16 +169,16 @@ public partial class UploadGSignaturePage : ContentPage
         {
             if (version.Major < 7)
             {
-                Application.Current.MainPage = new NavigationPage(new SubscriberStartPage());
+                Application.Current.MainPage = new NavigationPage(new SubscriberStartTabbedPage());
             }
             else
             {
-                await Navigation.PushAsync(new SubscriberStartPage());
+                await Navigation.PushAsync(new SubscriberStartTabbedPage());
             }
         }
         else
         {
-            await Navigation.PushAsync(new SubscriberStartPage());
+            await Navigation.PushAsync(new SubscriberStartTabbedPage());
         }
     }
     void OnAgreedTapped(System.Object sender, System.EventArgs e)
