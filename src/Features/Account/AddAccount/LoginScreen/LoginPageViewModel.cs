@@ -8,6 +8,7 @@ using System.Windows.Input;
 using VELVERO.Annotations;
 using VELVERO.Features.Account.AddAccount.LoginScreen.Commands;
 using VELVERO.Features.Design2;
+using VELVERO.Features.Login.LoginScreen;
 using VELVERO.Helpers;
 using VELVERO.Models;
 using VELVERO.Service;

@@ -1,4 +1,5 @@
 using VELVERO.Features.Account.AddAccount.LoginScreen.Views;
+using VELVERO.Features.Login.LoginScreen;
 using Microsoft.Maui.Controls.Xaml;
 
 
