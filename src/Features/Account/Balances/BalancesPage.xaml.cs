@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Maui.Graphics;
+using VELVERO.Features.Design2.ViewModel;
 
 namespace VELVERO.Features.Account.Balances;
 

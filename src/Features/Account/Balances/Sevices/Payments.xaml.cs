@@ -53,6 +53,11 @@ namespace VELVERO.Features.Account.Balances.Sevices
             }
         }
         
+        public void ShowAlert()
+        {
+            Navigation.PushModalAsync(new NoInternetPage());
+        }
+
         /// <summary>
         /// Banner taps do nothing.
         /// </summary>
