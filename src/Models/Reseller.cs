@@ -120,6 +120,8 @@ public class PayResellerTopup
 
 public class PayResellerTopupResponse
 {
+    public bool success { get; set; }
+    public string url { get; set; }
 }
 
 public class NotificationCheckResponse

@@ -11,6 +11,7 @@ using VELVERO.ViewModel;
 using VELVERO.Features.Shop.Prepaid.Mobile;
 using static VELVERO.Pages.VelveroTouchSpotDetailsPage;
 using VELVERO.Features.Apps.SpeedTest;
+using BuyPage = VELVERO.Features.Shop.Prepaid.Fixed.BuyPage;
 
 namespace VELVERO.Pages;
 
@@ -68,7 +69,7 @@ public partial class Home : ContentPage
 
     private async void OnAppClicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new Apps());
+        await Navigation.PushAsync(new AppConnect());
     }
 
     /// <summary>
@@ -134,7 +135,7 @@ public partial class Home : ContentPage
     }
     private async void OnStoresClicked(object sender, EventArgs e)
     {
-        await Navigation.PushAsync(new StoreShortcutPage());
+        await Navigation.PushAsync(new StoreList());
     }
 
     private async void On_RechargeClicked(object sender, EventArgs e)

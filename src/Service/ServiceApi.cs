@@ -184,6 +184,34 @@ public partial class ServiceApi
         }
     }
     
+    /// <summary>
+    /// The reseller record of one customer, read like GetResellerProfileDetails; null on any
+    /// failure, which the caller treats as having no reseller profile.
+    /// </summary>
+    public async Task<ResellerProfileResponse> ResellerProfileRecord(string customerId)
+    {
+        try
+        {
+            using (var client = new HttpClient(new HttpClientHandler()))
+            {
+                client.DefaultRequestHeaders.Add("sessionId", Settings.sessionId);
+                UserDialogs.Instance.ShowLoading("Fetching Reseller Profile...");
+                var responseObject = await client.GetStringAsync(Constants.ResellerProfileAddress + "?customerId=" + customerId);
+                return JsonConvert.DeserializeObject<ResellerProfileResponse>(
+                    responseObject.Replace("\\", "").TrimStart('"').TrimEnd('"'));
+            }
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e);
+            return null;
+        }
+        finally
+        {
+            UserDialogs.Instance.HideLoading();
+        }
+    }
+
     public async Task<ResellElectricityResponse> ResellElectricityAsync(string meterNumber, double amount, string customerMobileNumber, string username, string password)
     {
         UserDialogs.Instance.ShowLoading("Processing electricity resale");

@@ -9,7 +9,7 @@ using Models;
 /// <summary>
 /// Holds the reseller profile shown on the profile screen.
 /// </summary>
-public class ResellerProfileVM
+public class ResellerProfileVM : INotifyPropertyChanged
 {
     
     private ResellerProfile _resellerProfile;

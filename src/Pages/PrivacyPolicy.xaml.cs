@@ -1,0 +1,9 @@
+namespace VELVERO.Pages;
+
+public partial class PrivacyPolicy : ContentPage
+{
+	public PrivacyPolicy()
+	{
+		InitializeComponent();
+	}
+}
