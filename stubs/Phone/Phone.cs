@@ -5,12 +5,14 @@
 using System.Globalization;
 using Acr.UserDialogs;
 using CommunityToolkit.Maui.Headless;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
 using Mopups.Pages;
 using Mopups.Services;
+using Server;
 
 namespace PhoneStandIn;
 
@@ -31,6 +33,9 @@ public sealed partial class Phone : IDisposable
     AlertRequests alerts;
     PrintedDialogs dialogs;
 
+    /// <summary>The Server stand-in this phone started (on a free 127.0.0.1 port) when VELVERO_API was unset.</summary>
+    public WebApplication Server { get; private set; }
+
     public Phone() => device = new Device(folder, Show);
 
     public string Manufacturer { get => device.Manufacturer; set => device.Manufacturer = value; }
@@ -45,6 +50,11 @@ public sealed partial class Phone : IDisposable
 
     public Phone Start()
     {
+        if (api == null)
+        {
+            Server = Task.Run(() => ServerHost.StartAsync()).GetAwaiter().GetResult();
+            Environment.SetEnvironmentVariable("VELVERO_API", Server.ApiAddress());
+        }
         ui = new UiThread(Show);
         DispatcherProvider.SetCurrent(ui);
         ui.Invoke(() =>
@@ -205,6 +215,7 @@ public sealed partial class Phone : IDisposable
             ui.Stop();
         }
         PrintedDialogs.Output = Console.WriteLine;
+        Server?.DisposeAsync().AsTask().Wait();
         Environment.SetEnvironmentVariable("VELVERO_API", api);
         try { Directory.Delete(folder, true); } catch (IOException) { }
     }

@@ -84,8 +84,8 @@ public sealed partial class Phone
                 PromptArguments p => $"[prompt] {p.Title}: {p.Message} {Buttons(p.Accept, p.Cancel)}",
                 _ => "",
             });
-        lock (news) lines.AddRange(news);
-        if (dialogs.Loading is { } loading && !lines.Contains($"[loading] {loading}")) lines.Add($"[loading] {loading}");
+        lock (news) lines.AddRange(news.Where(n => !n.StartsWith("[loading]")));
+        if (dialogs.Loading is { } loading) lines.Add($"[loading] {loading}");
         if (dialogs.PendingAlert is { } alert && $"[alert] {alert.Title}: {alert.Message} [{alert.OkText ?? "OK"}]" is var line && !lines.Contains(line))
             lines.Add(line);
         return string.Join(Environment.NewLine, lines);
@@ -146,7 +146,7 @@ public sealed partial class Phone
                         SelectableItemsView { SelectionMode: SelectionMode.Single } one => () => one.SelectedItem = item,
                         SelectableItemsView { SelectionMode: SelectionMode.Multiple } many => () => many.SelectedItems.Add(item),
                         _ => FirstTouch(content),
-                    });
+                    }, items is CarouselView { Position: var shown } && shown == at ? " (shown)" : "");
                 }
                 return;
         }
@@ -157,7 +157,7 @@ public sealed partial class Phone
     }
 
     // One item of a list: a line with its texts, then what a finger can use inside it.
-    void Item(Element content, Action touch)
+    void Item(Element content, Action touch, string state = "")
     {
         if (content is VisualElement { IsVisible: false }) return;
         var view = content is ViewCell cell ? cell.View : content;
@@ -168,7 +168,7 @@ public sealed partial class Phone
             _ => string.Join(" / ", Texts(view)),
         };
         if (content is SwitchCell switchCell) touch = () => switchCell.On = !switchCell.On;
-        Add($"item \"{text}\"", content, touch);
+        Add($"item \"{text}\"{state}", content, touch);
         var (oldIndent, oldInItem) = (indent, inItem);
         (indent, inItem) = (indent + "  ", true);
         if (view is not Cell) Walk(view);
