@@ -73,7 +73,7 @@ public partial class PackagesPage : ContentPage
             getSelection = relation;
 
             
-            // These must match the Picker's ItemsSource strings in the XAML exactly; any other
+            // These must match the Picker's Items strings in the XAML exactly; any other
             // text reloads nothing.
             if (getSelection == "All offers") { 
                 ViewModel.getPackages(); 
