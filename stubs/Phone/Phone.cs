@@ -10,6 +10,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Handlers;
 using Mopups.Pages;
 using Mopups.Services;
 using Server;
@@ -63,9 +64,11 @@ public sealed partial class Phone : IDisposable
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
             UserDialogs.Instance = dialogs = new PrintedDialogs();
             PrintedDialogs.Output = Show;
-            var app = VELVERO.MauiProgram.CreateMauiApp().Services.GetRequiredService<IApplication>();
+            var services = VELVERO.MauiProgram.CreateMauiApp().Services;
+            var app = services.GetRequiredService<IApplication>();
             ((Application)app).DescendantAdded += (s, e) => Added(e.Element);
             window = (Window)app.CreateWindow(null);
+            window.Handler = new WindowHandler(services);
             alerts = new AlertRequests(window);
             return 0;
         });
@@ -218,5 +221,13 @@ public sealed partial class Phone : IDisposable
         Server?.DisposeAsync().AsTask().Wait();
         Environment.SetEnvironmentVariable("VELVERO_API", api);
         try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
+    // The window's platform part holds the app's services, which pages made from a type (a shell's contents) are made with.
+    sealed class WindowHandler : ElementHandler<Window, object>
+    {
+        public WindowHandler(IServiceProvider services) : base(ElementMapper) => SetMauiContext(new MauiContext(services));
+
+        protected override object CreatePlatformElement() => new();
     }
 }

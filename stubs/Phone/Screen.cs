@@ -16,6 +16,7 @@ public sealed partial class Phone
     List<string> lines;
     string indent;
     bool inItem;
+    Element skip;
     readonly ConditionalWeakTable<Element, Dictionary<object, View>> itemViews = [];
 
     Spot Find(string element) => ui.Invoke(() =>
@@ -120,8 +121,8 @@ public sealed partial class Phone
             case CheckBox check: Add($"check = {OnOff(check.IsChecked)}", check, () => check.IsChecked = !check.IsChecked); break;
             case RadioButton radio: Add($"radio \"{radio.Content}\" = {OnOff(radio.IsChecked)}", radio, () => radio.IsChecked = true); return;
         }
-        if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap)
-            Add($"tap \"{Texts(view).FirstOrDefault() ?? Images(view).FirstOrDefault()}\"", view, () => PhoneHooks.Tap(tap, view));
+        if (element != skip && TapOf(element) != null)
+            Add($"tap \"{Texts(element).FirstOrDefault() ?? Images(element).FirstOrDefault()}\"", element, Touch(element));
         switch (element)
         {
             case ListView list:
@@ -140,24 +141,29 @@ public sealed partial class Phone
                 foreach (var item in items.ItemsSource ?? Array.Empty<object>())
                 {
                     var (content, at) = (ItemView(items, item), index2++);
-                    Item(content, items switch
-                    {
-                        CarouselView carousel => () => carousel.Position = at,
-                        SelectableItemsView { SelectionMode: SelectionMode.Single } one => () => one.SelectedItem = item,
-                        SelectableItemsView { SelectionMode: SelectionMode.Multiple } many => () => many.SelectedItems.Add(item),
-                        _ => FirstTouch(content),
-                    }, items is CarouselView { Position: var shown } && shown == at ? " (shown)" : "");
+                    var state = items is CarouselView { Position: var shown } && shown == at ? " (shown)" : "";
+                    if (items is CarouselView carousel) Item(content, () => carousel.Position = at, state);
+                    else if (items is SelectableItemsView { SelectionMode: SelectionMode.Single } one) Item(content, () => one.SelectedItem = item);
+                    else if (items is SelectableItemsView { SelectionMode: SelectionMode.Multiple } many) Item(content, () => many.SelectedItems.Add(item));
+                    else Touched(content);
                 }
                 return;
         }
         var bindable = element is Layout && BindableLayout.GetItemsSource(element) != null;
         foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().ToList())
-            if (bindable) Item(child, FirstTouch(child));
+            if (bindable) Touched(child);
             else Walk(child);
     }
 
+    // An item with no selection: touching it touches the first tap or button inside, which gets no line of its own.
+    void Touched(Element content)
+    {
+        var hit = Descendants(content).FirstOrDefault(e => Touch(e) != null);
+        Item(content, Touch(hit), "", TapOf(hit) != null ? hit : null);
+    }
+
     // One item of a list: a line with its texts, then what a finger can use inside it.
-    void Item(Element content, Action touch, string state = "")
+    void Item(Element content, Action touch, string state = "", Element hit = null)
     {
         if (content is VisualElement { IsVisible: false }) return;
         var view = content is ViewCell cell ? cell.View : content;
@@ -165,14 +171,14 @@ public sealed partial class Phone
         {
             TextCell t => string.Join(" / ", new[] { t.Text, t.Detail }.Where(x => !string.IsNullOrEmpty(x))),
             SwitchCell s => $"{s.Text} = {OnOff(s.On)}",
-            _ => string.Join(" / ", Texts(view)),
+            _ => string.Join(" / ", Texts(view)) is { Length: > 0 } texts ? texts : Images(view).FirstOrDefault(),
         };
         if (content is SwitchCell switchCell) touch = () => switchCell.On = !switchCell.On;
         Add($"item \"{text}\"{state}", content, touch);
-        var (oldIndent, oldInItem) = (indent, inItem);
-        (indent, inItem) = (indent + "  ", true);
+        var (oldIndent, oldInItem, oldSkip) = (indent, inItem, skip);
+        (indent, inItem, skip) = (indent + "  ", true, hit);
         if (view is not Cell) Walk(view);
-        (indent, inItem) = (oldIndent, oldInItem);
+        (indent, inItem, skip) = (oldIndent, oldInItem, oldSkip);
     }
 
     // An item's template made with the item as its BindingContext (kept, so what is typed into it stays).
@@ -190,18 +196,17 @@ public sealed partial class Phone
         return view;
     }
 
-    // What a finger touching an item hits: the first tap or button inside it.
-    static Action FirstTouch(Element element)
-    {
-        if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } tap)
-            return () => PhoneHooks.Tap(tap, view);
-        if (element is IButtonController button) return button.SendClicked;
-        return ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().Select(FirstTouch).FirstOrDefault(t => t != null);
-    }
+    static TapGestureRecognizer TapOf(Element element) => (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+
+    // A finger on a view with a TapGestureRecognizer, or on a button.
+    static Action Touch(Element element) =>
+        TapOf(element) is { } tap ? () => PhoneHooks.Tap(tap, (View)element) : element is IButtonController button ? button.SendClicked : null;
 
     static IEnumerable<string> Texts(Element element) => Descendants(element).OfType<Label>().Select(Text).Where(t => t.Length > 0);
 
-    static IEnumerable<string> Images(Element element) => Descendants(element).OfType<Image>().Select(i => Name(i.Source)).Where(n => n != null);
+    // The file or address of each image inside (an Image's or an image library view's Source).
+    static IEnumerable<string> Images(Element element) =>
+        Descendants(element).Select(e => Name(e.GetType().GetProperty("Source", typeof(ImageSource))?.GetValue(e) as ImageSource)).Where(n => n != null);
 
     static IEnumerable<Element> Descendants(Element element) =>
         element is VisualElement { IsVisible: false } ? []
