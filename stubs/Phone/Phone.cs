@@ -21,7 +21,7 @@ public sealed partial class Phone : IDisposable
 {
     public const string Commands = """
         commands: tap N | type N text | pick N index | toggle N | back | answer TEXT | photo PATH
-                  location LAT LON | internet on|off | screen | quit
+                  location LAT LON | internet on|off | restart | screen | quit
         (N: the number shown on the screen, or a text on the element)
         """;
 
@@ -51,7 +51,7 @@ public sealed partial class Phone : IDisposable
 
     public Phone Start()
     {
-        if (api == null)
+        if (api == null && Server == null)
         {
             Server = Task.Run(() => ServerHost.StartAsync()).GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("VELVERO_API", Server.ApiAddress());
@@ -62,6 +62,7 @@ public sealed partial class Phone : IDisposable
         {
             PhoneHooks.InstallDevice(device);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
+            DependencyService.RegisterSingleton<IFontNamedSizeService>(new FontSizes());
             UserDialogs.Instance = dialogs = new PrintedDialogs();
             PrintedDialogs.Output = Show;
             var services = VELVERO.MauiProgram.CreateMauiApp().Services;
@@ -135,6 +136,7 @@ public sealed partial class Phone : IDisposable
                 "photo" => Photo(rest),
                 "location" => Locate(double.Parse(first, CultureInfo.InvariantCulture), double.Parse(more, CultureInfo.InvariantCulture)),
                 "internet" when rest is "on" or "off" => SetInternet(rest == "on"),
+                "restart" => Restart().Screen(),
                 "screen" => Screen(),
                 _ => Commands,
             };
@@ -210,6 +212,14 @@ public sealed partial class Phone : IDisposable
             else if (DateTime.UtcNow > end) throw new TimeoutException($"\"{text}\" not on the screen:\n{screen}");
     }
 
+    /// <summary>Closes the app and opens it again: the phone's preferences and files (and its server) stay.</summary>
+    public Phone Restart()
+    {
+        ui.Invoke(() => Application.Current = null);
+        ui.Stop();
+        return Start();
+    }
+
     public void Dispose()
     {
         if (ui != null)
@@ -221,6 +231,16 @@ public sealed partial class Phone : IDisposable
         Server?.DisposeAsync().AsTask().Wait();
         Environment.SetEnvironmentVariable("VELVERO_API", api);
         try { Directory.Delete(folder, true); } catch (IOException) { }
+    }
+
+    // Named font sizes (FontSize="Medium"), as Android gives them.
+    sealed class FontSizes : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Body or NamedSize.Subtitle => 16,
+            NamedSize.Caption => 12, NamedSize.Title => 24, NamedSize.Header => 96, _ => 14,
+        };
     }
 
     // The window's platform part holds the app's services, which pages made from a type (a shell's contents) are made with.
