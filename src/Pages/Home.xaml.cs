@@ -11,7 +11,6 @@ using VELVERO.ViewModel;
 using VELVERO.Features.Shop.Prepaid.Mobile;
 using static VELVERO.Pages.VelveroTouchSpotDetailsPage;
 using VELVERO.Features.Apps.SpeedTest;
-using BuyPage = VELVERO.Features.Shop.Prepaid.Fixed.BuyPage;
 
 namespace VELVERO.Pages;
 
@@ -166,7 +165,7 @@ public partial class Home : ContentPage
 
     private async void OnDataClicked(object sender, EventArgs e)
     {
-
+        Helpers.Settings.CoreBalanceAmount = ((CardsSampleViewModel)BindingContext).TotalBalanceAmount.ToString();
         await Navigation.PushAsync(new BuyPage());
     }
 

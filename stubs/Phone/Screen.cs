@@ -73,6 +73,8 @@ public sealed partial class Phone
         {
             if (shell?.FlyoutBehavior == FlyoutBehavior.Flyout) Add("menu", shell, () => shell.FlyoutIsPresented = true);
             if (Ancestor<FlyoutPage>(page) is { IsPresented: false } flyoutPage) Add("menu", flyoutPage, () => flyoutPage.IsPresented = true);
+            if (page.Parent is TabbedPage tabs)
+                foreach (var tab in tabs.Children.Where(c => c != page)) Add($"tab \"{tab.Title}\"", tab, () => tabs.CurrentPage = tab);
             Walk(NavigationPage.GetTitleView(page) ?? Shell.GetTitleView(page) ?? (shell == null ? null : Shell.GetTitleView(shell)));
             foreach (var item in page.ToolbarItems) Add($"toolbar \"{item.Text}\"", item, ((IMenuItemController)item).Activate);
             Walk(page);
@@ -116,6 +118,7 @@ public sealed partial class Phone
             case Picker picker:
                 Add($"picker \"{picker.Title}\" = {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")} ({string.Join(", ", picker.Items)})", picker, null);
                 break;
+            case WebView web: lines.Add($"{indent}[web] {(web.Source as UrlWebViewSource)?.Url}"); break;
             case DatePicker date: Add($"date = {date.Date:yyyy-MM-dd}", date, null); break;
             case Switch toggle: Add($"switch = {OnOff(toggle.IsToggled)}", toggle, () => toggle.IsToggled = !toggle.IsToggled); break;
             case CheckBox check: Add($"check = {OnOff(check.IsChecked)}", check, () => check.IsChecked = !check.IsChecked); break;

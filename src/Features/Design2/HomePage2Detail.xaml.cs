@@ -10,7 +10,6 @@ using VELVERO.Features.Shop.Postpaid.Mobile;
 using VELVERO.Features.Shop.Prepaid.Mobile;
 using VELVERO.Helpers;
 using VELVERO.Service;
-using BuyPage = VELVERO.Features.Shop.Prepaid.Fixed.BuyPage;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Networking;
 
