@@ -25,6 +25,8 @@ public class LoginPageViewModel : INotifyPropertyChanged
     {
         GoToViewCommand = new Command(viewType => NavigationHandler.LoadView((ViewType)viewType));
         RegisterCommand = new Command(OpenVerificationType);
+        // The reset view's button: as on the add-account screen, a reset request is only confirmed.
+        LoginCommand = new Command(() => Application.Current.MainPage.DisplayAlert("Password Reset Requested", "Password reset for: Email:" + Email, "ok"));
     }
 
     public INavigationHandler NavigationHandler { private get; set; }

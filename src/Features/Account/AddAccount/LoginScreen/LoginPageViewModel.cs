@@ -50,6 +50,7 @@ public class LoginPageViewModel : INotifyPropertyChanged
 
         // Action Commands
         RegisterCommand = new Command(OpenVerificationType);
+        LoginCommand = new Command(ExecuteLogin);
         ResetPasswordCommand = new Command(SubmitPasswordReset);
 
         popupLayout = new Popup();
