@@ -90,6 +90,18 @@ public class LoginTests
     }
 
     [Fact]
+    public void EmptyNumberIsRefused()
+    {
+        using var phone = new Phone().Start();
+        phone.WaitFor("Non Subscriber");
+        phone.Tap("Login");
+        phone.Type("Subscriber Number", "71234");
+        phone.Type("Subscriber Number", ""); // Proceed stays enabled when the text is cleared
+        phone.Tap("Proceed");
+        phone.WaitFor("Enter a valid subscriber number");
+    }
+
+    [Fact]
     public void AccountNumberVerificationWhenNoSms()
     {
         using var phone = new Phone().Start();
