@@ -22,12 +22,18 @@ public class LoginTests
         return otps[otps.Keys.Max()].Code;
     }
 
-    /// <summary>From the walkthrough to the login screen's Proceed for the number (8 digits, no 267).</summary>
-    static Phone Proceed(string number)
+    /// <summary>From the walkthrough to the login screen (then its Proceed for the number, without 267).</summary>
+    static Phone AtLogin()
     {
         var phone = new Phone().Start();
         phone.WaitFor("Non Subscriber");
         phone.Tap("Login");
+        return phone;
+    }
+
+    static Phone Proceed(string number)
+    {
+        var phone = AtLogin();
         phone.Type("Subscriber Number", number);
         phone.Tap("Proceed");
         return phone;
@@ -56,9 +62,7 @@ public class LoginTests
     [Fact]
     public void WalkthroughLeadsToLoginAndNonSubscriberMenu()
     {
-        using var phone = new Phone().Start();
-        phone.WaitFor("Non Subscriber");
-        phone.Tap("Login");
+        using var phone = AtLogin();
         Assert.IsType<LoginScreen>(phone.Page);
         phone.Back();
         phone.Tap("Non Subscriber");
@@ -92,9 +96,7 @@ public class LoginTests
     [Fact]
     public void EmptyNumberIsRefused()
     {
-        using var phone = new Phone().Start();
-        phone.WaitFor("Non Subscriber");
-        phone.Tap("Login");
+        using var phone = AtLogin();
         phone.Type("Subscriber Number", "71234");
         phone.Type("Subscriber Number", ""); // Proceed stays enabled when the text is cleared
         phone.Tap("Proceed");
@@ -104,9 +106,7 @@ public class LoginTests
     [Fact]
     public void AccountNumberVerificationWhenNoSms()
     {
-        using var phone = new Phone().Start();
-        phone.WaitFor("Non Subscriber");
-        phone.Tap("Login");
+        using var phone = AtLogin();
         phone.Type("Subscriber Number", "72345678");
         phone.Toggle("switch");
         phone.Tap("Proceed");
@@ -147,9 +147,7 @@ public class LoginTests
     [Fact]
     public void RegisterRunsTheOtpFlow()
     {
-        using var phone = new Phone().Start();
-        phone.WaitFor("Non Subscriber");
-        phone.Tap("Login");
+        using var phone = AtLogin();
         Run(phone, p => ((INavigationHandler)p).LoadView(ViewType.SignUpView));
         phone.WaitFor("Create an Account");
         phone.Type("1", "74123456");
@@ -162,9 +160,7 @@ public class LoginTests
     [Fact]
     public void ResetPasswordConfirmsTheNumber()
     {
-        using var phone = new Phone().Start();
-        phone.WaitFor("Non Subscriber");
-        phone.Tap("Login");
+        using var phone = AtLogin();
         Run(phone, p => ((INavigationHandler)p).LoadView(ViewType.PasswordResetView));
         phone.WaitFor("Forgot Your Password?");
         phone.Type("1", "71234567");
