@@ -192,8 +192,8 @@ namespace VELVERO.Service
 
 
         /// <summary>
-        /// Returns the server's integer as text, for example 3 becomes "3"; an empty string means
-        /// the call or parsing failed.
+        /// Returns "true" when the server's integer is above 0, else "false" (what the callers
+        /// compare with); an empty string means the call or parsing failed.
         /// </summary>
         public async Task<string> CheckAgent()
         {
@@ -220,7 +220,7 @@ namespace VELVERO.Service
                 // The body must parse as a JSON integer; anything else throws and lands in the
                 // catch.
                 var SessionData = JsonConvert.DeserializeObject<int>(responseString);
-                accountType = SessionData.ToString();
+                accountType = SessionData > 0 ? "true" : "false";
 
 
             }

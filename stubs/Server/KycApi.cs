@@ -108,7 +108,8 @@ static class KycApi
             k.Images[slot] = url;
             return Http.Json(View(c, n, k));
         }
-        api.MapPost("uploadOmang", Http.Handler(c => Upload(c, c.Header("Face") == "BACK" ? "identityImageUrlBack" : "identityImageUrl")));
+        // FRONT and BACK are the ID's sides; PHOTO (the minor path) is the person's photo.
+        api.MapPost("uploadOmang", Http.Handler(c => Upload(c, c.Header("Face") switch { "BACK" => "identityImageUrlBack", "PHOTO" => "photo", _ => "identityImageUrl" })));
         api.MapPost("uploadSignature", Http.Handler(c => Upload(c, "signature")));
 
         api.MapGet("retrieveKyc/{n?}", (HttpContext c, string n) =>
