@@ -1,0 +1,215 @@
+using Microsoft.Extensions.DependencyInjection;
+using PhoneStandIn;
+using Server;
+using VELVERO.Features.KYC.SIMSWAP;
+using VELVERO.Features.KYC.SMEGA;
+using VELVERO.Features.KYC.SubscriberReg;
+using Xunit;
+
+namespace VELVERO.Tests;
+
+/// <summary>Jobs 29–35: the KYC menu of an agent (26771234567) and the numbers it registers.</summary>
+[Collection("Phone")]
+public sealed class KycTests : IDisposable
+{
+    static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+    readonly Phone phone = new Phone().Start();
+    readonly string png = Path.GetTempFileName();
+
+    public KycTests() => File.WriteAllBytes(png, Png);
+
+    public void Dispose()
+    {
+        phone.Dispose();
+        File.Delete(png);
+    }
+
+    State State => phone.Server.Services.GetRequiredService<State>();
+
+    string Otp(string number) => State.Otps.Where(o => o.Value.Number == number).MaxBy(o => o.Key).Value.Code;
+
+    /// <summary>Logs in by SMS code and opens the KYC menu.</summary>
+    string Kyc(string number = "71234567")
+    {
+        phone.WaitFor("Non Subscriber");
+        phone.Tap("Login");
+        phone.Type("1", number);
+        phone.Tap("Proceed");
+        phone.Type("2", Otp("267" + number));
+        phone.Tap("Verify");
+        phone.WaitFor("paid - 267" + number);
+        phone.Tap("menu");
+        phone.Tap("KYC");
+        return phone.WaitFor("\"SIM\"");
+    }
+
+    void Menu(string item)
+    {
+        Kyc();
+        phone.Tap(item);
+    }
+
+    /// <summary>Job 29 up to the OTP page for the number being registered.</summary>
+    void Number(string item, string number)
+    {
+        Menu(item);
+        phone.Type("5", number);
+        phone.Tap("Submit");
+        phone.WaitFor("Confirm OTP");
+    }
+
+    void Confirm(string number)
+    {
+        phone.Type("1", Otp("267" + number));
+        phone.Tap("Confirm OTP");
+    }
+
+    /// <summary>Job 30: a citizen's bio form for 74123456, the Omang given.</summary>
+    void Citizen(string omang)
+    {
+        Number("SIM", "74123456");
+        Confirm("74123456");
+        phone.WaitFor("Botswana");
+        phone.Pick("2", 0);
+        phone.Type("3", "Lesego");
+        phone.Type("4", "Tau");
+        phone.Type("5", "74123456");
+        phone.Type("9", "1995-03-04");
+        phone.Pick("10", 0);
+        phone.Type("11", omang);
+        phone.Type("14", "2030-01-01");
+        phone.Type("16", "P O Box 5 Maun");
+        phone.Type("17", "Plot 77");
+        phone.Tap("Next");
+    }
+
+    void Upload(string button, string source)
+    {
+        phone.Photo(png);
+        phone.Tap(button);
+        phone.Answer(source);
+        phone.WaitFor("successfully uploaded");
+        phone.Answer("");
+    }
+
+    [Fact]
+    public void VerifyingTheNumberByOtpOpensTheBioForm()
+    {
+        Number("SIM", "74123456");
+        Confirm("74123456");
+        phone.WaitFor("Bio Information");
+        Assert.Contains(State.Initiators.Values, i => i.Agent == "26771234567" && i.Subject == "26774123456");
+    }
+
+    [Fact]
+    public void AWrongKycOtpIsRefused()
+    {
+        Number("SIM", "74123456");
+        phone.Type("1", "0000");
+        Assert.Contains("OTP verification failed", phone.Tap("Confirm OTP"));
+        Assert.IsType<ConfirmOTPPage>(phone.Page);
+    }
+
+    [Fact]
+    public void ANumberOutsideTheMobileRangeIsRefused()
+    {
+        Menu("SIM");
+        phone.Type("5", "71234567");
+        Assert.Contains("Incorrect cellphone number", phone.Tap("Submit"));
+    }
+
+    [Fact]
+    public void ANonAgentIsOfferedOnlySim()
+    {
+        Assert.DoesNotContain("SMEGA", Kyc("72345678"));
+    }
+
+    [Fact]
+    public void ACitizensBioIsStoredAndLeadsToTheIdFront()
+    {
+        Citizen("123421234");
+        phone.WaitFor("Upload Omang/Passport: FRONT");
+        Assert.Equal("123421234", State.Kyc["26774123456"]["Omang"]);
+    }
+
+    [Fact]
+    public void AnOmangNotMatchingTheGenderIsRefused()
+    {
+        Citizen("123411234");
+        phone.WaitFor("Incorrect Omang Number!");
+        Assert.IsType<SubscriberStartTabbedPage>(phone.Page);
+    }
+
+    // The signature step after these calls Essentials' Permissions, which can't be answered here (README).
+    [Fact]
+    public void IdPhotosAreStoredAndLeadToTheSignature()
+    {
+        Citizen("123421234");
+        phone.WaitFor("FRONT");
+        Upload("Upload Omang/ Passport", "Take a Picture");
+        Upload("Upload Omang/ Passport", "Select from Gallery");
+        phone.WaitFor("Add A Signature");
+        var images = State.Kyc["26774123456"].Images;
+        Assert.Equal(Png, State.Images[images["identityImageUrl"]["images/".Length..]]);
+        Assert.True(images.ContainsKey("identityImageUrlBack"));
+    }
+
+    [Fact]
+    public void SmegaRegistrationOpensAWallet()
+    {
+        Number("SMEGA", "75345678");
+        Confirm("75345678");
+        phone.WaitFor("SMEGA Registration");
+        phone.Type("1", "Salary");
+        phone.Type("2", "Neo");
+        phone.Type("3", "Kgosi");
+        phone.Type("4", "74111222");
+        phone.Type("5", "Sister");
+        phone.Tap("Next");
+        phone.Type("1", "2468");
+        phone.Tap("Verify");
+        phone.Photo(png);
+        phone.Tap("Upload Contract");
+        phone.Answer("");
+        phone.WaitFor("Smega registration was a success");
+        Assert.Contains(State.Wallets, w => w.Number == "26775345678" && w.Pin == "2468");
+    }
+
+    [Fact]
+    public void TheSmegaFormNeedsEveryField()
+    {
+        Number("SMEGA", "75345678");
+        Confirm("75345678");
+        phone.WaitFor("SMEGA Registration");
+        phone.Type("2", "Neo");
+        Assert.Contains("Please fill all required fields", phone.Tap("Next"));
+        Assert.IsType<SMEGAFORMPage>(phone.Page);
+    }
+
+    void Swap(string sim)
+    {
+        Menu("SIM SWAP");
+        phone.Type("5", "72345678");
+        phone.Tap("Submit");
+        phone.WaitFor("Neo Dintwe");
+        phone.Tap("SWAP SIM");
+        phone.Type("5", sim);
+        phone.Tap("Submit");
+    }
+
+    [Fact]
+    public void ASimSwapMovesTheNumberToTheNewSim()
+    {
+        Swap("8926701000000999001");
+        phone.WaitFor("Swapping was successful!");
+        Assert.Equal("8926701000000999001", State.Find("26772345678").SimSerial);
+    }
+
+    [Fact]
+    public void ASwapToAnUnknownSimFails()
+    {
+        Swap("8926701000000999005");
+        phone.WaitFor("Sim swap failed");
+        Assert.IsType<SwapSimPage>(phone.Page);
+    }
+}
