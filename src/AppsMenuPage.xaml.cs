@@ -80,6 +80,7 @@ public partial class AppsMenuPage : ContentPage
             TargetType = typeof(Features.Apps.FastConnect.PrepaidOffersPage)
         };
         menuList.Add(itemmenu1);
+        menuList.Add(itemmenu3);
         menuList.Add(itemmenu4);
         menuList.Add(itemmenu5);
         menuList.Add(itemmenu6);

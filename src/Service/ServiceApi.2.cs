@@ -858,7 +858,7 @@ namespace VELVERO.Service
                 {
 
                     // The reply must be a JSON string literal; any other body ends in the catch
-                    // and yields "false".
+                    // and yields null.
                     var ret = JsonConvert.DeserializeObject<string>(responseString);
                     return ret;
 
@@ -869,9 +869,7 @@ namespace VELVERO.Service
                 {
                     await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                     Console.WriteLine(ex);                   
-                        // Callers cannot tell this error result from a server reply whose text is
-                        // "false".
-                        return "false";
+                        return null;
                 }
 
                 
@@ -879,7 +877,7 @@ namespace VELVERO.Service
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                return "false";
+                return null;
 
             }
         }

@@ -21,7 +21,7 @@ public sealed partial class Phone : IDisposable
 {
     public const string Commands = """
         commands: tap N | type N text | pick N index | toggle N | back | answer TEXT | photo PATH
-                  location LAT LON | internet on|off | screen | quit
+                  location LAT LON | internet on|off | restart | open PAGE | screen | quit
         (N: the number shown on the screen, or a text on the element)
         """;
 
@@ -62,29 +62,55 @@ public sealed partial class Phone : IDisposable
         {
             PhoneHooks.InstallDevice(device);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
-            UserDialogs.Instance = dialogs = new PrintedDialogs();
-            PrintedDialogs.Output = Show;
-            var services = VELVERO.MauiProgram.CreateMauiApp().Services;
-            var app = services.GetRequiredService<IApplication>();
-            ((Application)app).DescendantAdded += (s, e) => Added(e.Element);
-            window = (Window)app.CreateWindow(null);
-            window.Handler = new WindowHandler(services);
-            alerts = new AlertRequests(window);
+            Launch();
             return 0;
         });
         Settle();
         return this;
     }
 
-    // As a platform renders each page: it is enabled for alerts, and a shell's current content is made.
+    void Launch()
+    {
+        UserDialogs.Instance = dialogs = new PrintedDialogs();
+        PrintedDialogs.Output = Show;
+        var services = VELVERO.MauiProgram.CreateMauiApp().Services;
+        var app = services.GetRequiredService<IApplication>();
+        ((Application)app).DescendantAdded += (s, e) => Added(e.Element);
+        window = (Window)app.CreateWindow(null);
+        window.Handler = new WindowHandler(services);
+        alerts = new AlertRequests(window);
+    }
+
+    /// <summary>The app closed and started again; the phone keeps its preferences and files.</summary>
+    public string Restart() => Act(Launch);
+
+    /// <summary>Opens a page of the app by its type name, as `am start` does an activity: for a page nothing leads to.</summary>
+    public string Open(string name)
+    {
+        var types = typeof(VELVERO.App).Assembly.GetTypes().Where(t => typeof(Page).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)).ToList();
+        if (types.Count != 1) throw new ArgumentException($"{name}: {types.Count} pages of that name");
+        return Act(() => Top(out _).Navigation.PushAsync((Page)Activator.CreateInstance(types[0])));
+    }
+
+    // As a platform renders each page: it is enabled for alerts, a shell's current content is made, a web view loads its source.
     void Added(Element element)
     {
         if (element is Page page) page.IsPlatformEnabled = true;
+        if (element is WebView web) Load(web);
         if (element is Shell shell)
         {
             shell.Navigated += (s, e) => Materialize(shell);
             Materialize(shell);
         }
+    }
+
+    // Nothing is fetched here (the screen shows the address): the load ends at once, failed.
+    static void Load(WebView web)
+    {
+        if (web.Source is not UrlWebViewSource { Url: var url }) return;
+        var view = (IWebViewController)web;
+        view.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url));
+        view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Failure));
     }
 
     static Page Materialize(Shell shell)
@@ -136,6 +162,8 @@ public sealed partial class Phone : IDisposable
                 "location" => Locate(double.Parse(first, CultureInfo.InvariantCulture), double.Parse(more, CultureInfo.InvariantCulture)),
                 "internet" when rest is "on" or "off" => SetInternet(rest == "on"),
                 "screen" => Screen(),
+                "restart" => Restart(),
+                "open" => Open(rest),
                 _ => Commands,
             };
         }

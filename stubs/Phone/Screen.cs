@@ -116,6 +116,7 @@ public sealed partial class Phone
             case Picker picker:
                 Add($"picker \"{picker.Title}\" = {(picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "")} ({string.Join(", ", picker.Items)})", picker, null);
                 break;
+            case WebView web: lines.Add($"{indent}[web] {(web.Source as UrlWebViewSource)?.Url}"); break;
             case DatePicker date: Add($"date = {date.Date:yyyy-MM-dd}", date, null); break;
             case Switch toggle: Add($"switch = {OnOff(toggle.IsToggled)}", toggle, () => toggle.IsToggled = !toggle.IsToggled); break;
             case CheckBox check: Add($"check = {OnOff(check.IsChecked)}", check, () => check.IsChecked = !check.IsChecked); break;

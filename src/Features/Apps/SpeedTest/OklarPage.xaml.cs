@@ -43,7 +43,7 @@ public partial class OklarPage : ContentPage
     /// medium-accuracy fix with a 30 second timeout. Every exception is caught, so the loading
     /// dialog is always hidden and the coordinates stay unset on failure.
     /// </summary>
-    public async void GetDeviceLocation()
+    public async Task GetDeviceLocation()
     {
         UserDialogs.Instance.ShowLoading("Getting location…");
         try
@@ -110,7 +110,7 @@ public partial class OklarPage : ContentPage
     /// </summary>
     public async void GetLocation()
     {
-        GetDeviceLocation();
+        await GetDeviceLocation();
         UserDialogs.Instance.ShowLoading("Getting your location details...");
 
         subscriberId = Settings.subscriberId;
