@@ -55,7 +55,7 @@ namespace VELVERO.Features.Account
         ServiceApi _apiManager = new ServiceApi();
 
         public AcountViewModel() {
-           
+            GenerateData();
         }
         public async Task<ObservableCollection<Promotion>> GenerateData()
         {
