@@ -21,7 +21,7 @@ public sealed partial class Phone
 
     Spot Find(string element) => ui.Invoke(() =>
     {
-        if (!int.TryParse(element, out var n))
+        if (!int.TryParse(element, out var n) || n > spots.Count)
         {
             Render();
             n = 1 + spots.FindIndex(s => s.Text.Contains($"\"{element}\"", StringComparison.OrdinalIgnoreCase));
