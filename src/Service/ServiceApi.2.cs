@@ -825,8 +825,8 @@ namespace VELVERO.Service
 
 
         /// <summary>
-        /// Logs a support case and returns the server's string reply; the text "false" is returned
-        /// when the call or parsing fails.
+        /// Logs a support case and returns the server's string reply; null is returned when the
+        /// call or parsing fails.
         /// </summary>
         public async Task<string> AddCaseTask(CaseRequest mcase)
         {

@@ -1,4 +1,7 @@
+using Microsoft.Extensions.DependencyInjection;
 using PhoneStandIn;
+using Server;
+using VELVERO.Features.Apps.Case_Management;
 using Xunit;
 
 namespace VELVERO.Tests;
@@ -64,6 +67,20 @@ public class SupportTests
         phone.Pick("Select Category", 0);
         phone.Pick("Select Problem", 0);
         Assert.Contains("Please fill all required fields", phone.Tap("Report Case"));
+    }
+
+    [Fact]
+    public void ARefusedCaseShowsAnErrorNotAReference()
+    {
+        using var phone = LogIn(new Phone());
+        phone.Open("CaseManagementPage");
+        phone.Pick("Select Category", 0);
+        phone.Pick("Select Problem", 0);
+        phone.Type("14", "No signal");
+        phone.Server.Services.GetRequiredService<State>().Sessions.Clear();
+        Assert.Contains("There was an error or with your request", phone.Tap("Report Case"));
+        phone.Answer("ok");
+        Assert.IsType<CaseManagementPage>(phone.Page);
     }
 
     static Phone Vandalism(Phone phone)
