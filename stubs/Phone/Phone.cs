@@ -21,7 +21,7 @@ public sealed partial class Phone : IDisposable
 {
     public const string Commands = """
         commands: tap N | type N text | pick N index | toggle N | back | answer TEXT | photo PATH
-                  location LAT LON | internet on|off | restart | screen | quit
+                  location LAT LON | internet on|off | restart | open PAGE | screen | quit
         (N: the number shown on the screen, or a text on the element)
         """;
 
@@ -51,7 +51,7 @@ public sealed partial class Phone : IDisposable
 
     public Phone Start()
     {
-        if (api == null && Server == null)
+        if (api == null)
         {
             Server = Task.Run(() => ServerHost.StartAsync()).GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("VELVERO_API", Server.ApiAddress());
@@ -63,29 +63,59 @@ public sealed partial class Phone : IDisposable
             PhoneHooks.InstallDevice(device);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
             DependencyService.RegisterSingleton<IFontNamedSizeService>(new FontSizes());
-            UserDialogs.Instance = dialogs = new PrintedDialogs();
-            PrintedDialogs.Output = Show;
-            var services = VELVERO.MauiProgram.CreateMauiApp().Services;
-            var app = services.GetRequiredService<IApplication>();
-            ((Application)app).DescendantAdded += (s, e) => Added(e.Element);
-            window = (Window)app.CreateWindow(null);
-            window.Handler = new WindowHandler(services);
-            alerts = new AlertRequests(window);
+            Launch();
             return 0;
         });
         Settle();
         return this;
     }
 
-    // As a platform renders each page: it is enabled for alerts, and a shell's current content is made.
+    void Launch()
+    {
+        UserDialogs.Instance = dialogs = new PrintedDialogs();
+        PrintedDialogs.Output = Show;
+        var services = VELVERO.MauiProgram.CreateMauiApp().Services;
+        var app = services.GetRequiredService<IApplication>();
+        ((Application)app).DescendantAdded += (s, e) => Added(e.Element);
+        window = (Window)app.CreateWindow(null);
+        window.Handler = new WindowHandler(services);
+        alerts = new AlertRequests(window);
+    }
+
+    /// <summary>The app closed and started again; the phone keeps its preferences and files.</summary>
+    public Phone Restart()
+    {
+        Act(Launch);
+        return this;
+    }
+
+    /// <summary>Opens a page of the app by its type name, as `am start` does an activity: for a page nothing leads to.</summary>
+    public string Open(string name)
+    {
+        var types = typeof(VELVERO.App).Assembly.GetTypes().Where(t => typeof(Page).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)).ToList();
+        if (types.Count != 1) throw new ArgumentException($"{name}: {types.Count} pages of that name");
+        return Act(() => Top(out _).Navigation.PushAsync((Page)Activator.CreateInstance(types[0])));
+    }
+
+    // As a platform renders each page: it is enabled for alerts, a shell's current content is made, a web view loads its source.
     void Added(Element element)
     {
         if (element is Page page) page.IsPlatformEnabled = true;
+        if (element is WebView web) Load(web);
         if (element is Shell shell)
         {
             shell.Navigated += (s, e) => Materialize(shell);
             Materialize(shell);
         }
+    }
+
+    // Nothing is fetched here (the screen shows the address): the load ends at once, failed.
+    static void Load(WebView web)
+    {
+        if (web.Source is not UrlWebViewSource { Url: var url }) return;
+        var view = (IWebViewController)web;
+        view.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url));
+        view.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Failure));
     }
 
     static Page Materialize(Shell shell)
@@ -136,8 +166,9 @@ public sealed partial class Phone : IDisposable
                 "photo" => Photo(rest),
                 "location" => Locate(double.Parse(first, CultureInfo.InvariantCulture), double.Parse(more, CultureInfo.InvariantCulture)),
                 "internet" when rest is "on" or "off" => SetInternet(rest == "on"),
-                "restart" => Restart().Screen(),
                 "screen" => Screen(),
+                "restart" => Restart().Screen(),
+                "open" => Open(rest),
                 _ => Commands,
             };
         }
@@ -212,14 +243,6 @@ public sealed partial class Phone : IDisposable
             else if (DateTime.UtcNow > end) throw new TimeoutException($"\"{text}\" not on the screen:\n{screen}");
     }
 
-    /// <summary>Closes the app and opens it again: the phone's preferences and files (and its server) stay.</summary>
-    public Phone Restart()
-    {
-        ui.Invoke(() => Application.Current = null);
-        ui.Stop();
-        return Start();
-    }
-
     public void Dispose()
     {
         if (ui != null)
@@ -233,6 +256,14 @@ public sealed partial class Phone : IDisposable
         try { Directory.Delete(folder, true); } catch (IOException) { }
     }
 
+    // The window's platform part holds the app's services, which pages made from a type (a shell's contents) are made with.
+    sealed class WindowHandler : ElementHandler<Window, object>
+    {
+        public WindowHandler(IServiceProvider services) : base(ElementMapper) => SetMauiContext(new MauiContext(services));
+
+        protected override object CreatePlatformElement() => new();
+    }
+
     // Named font sizes (FontSize="Medium"), as Android gives them.
     sealed class FontSizes : IFontNamedSizeService
     {
@@ -241,13 +272,5 @@ public sealed partial class Phone : IDisposable
             NamedSize.Micro => 10, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Body or NamedSize.Subtitle => 16,
             NamedSize.Caption => 12, NamedSize.Title => 24, NamedSize.Header => 96, _ => 14,
         };
-    }
-
-    // The window's platform part holds the app's services, which pages made from a type (a shell's contents) are made with.
-    sealed class WindowHandler : ElementHandler<Window, object>
-    {
-        public WindowHandler(IServiceProvider services) : base(ElementMapper) => SetMauiContext(new MauiContext(services));
-
-        protected override object CreatePlatformElement() => new();
     }
 }
