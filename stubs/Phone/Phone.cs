@@ -21,7 +21,7 @@ public sealed partial class Phone : IDisposable
 {
     public const string Commands = """
         commands: tap N | type N text | pick N index | toggle N | back | answer TEXT | photo PATH
-                  location LAT LON | internet on|off | screen | quit
+                  location LAT LON | internet on|off | restart | screen | quit
         (N: the number shown on the screen, or a text on the element)
         """;
 
@@ -58,7 +58,16 @@ public sealed partial class Phone : IDisposable
         }
         ui = new UiThread(Show);
         DispatcherProvider.SetCurrent(ui);
-        ui.Invoke(() =>
+        ui.Invoke(Launch);
+        Settle();
+        return this;
+    }
+
+    /// <summary>The app closed and opened again: the phone's preferences and files stay, and so does the server.</summary>
+    public string Restart() => Act(() => { Application.Current = null; Launch(); });
+
+    int Launch()
+    {
         {
             PhoneHooks.InstallDevice(device);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
@@ -71,9 +80,7 @@ public sealed partial class Phone : IDisposable
             window.Handler = new WindowHandler(services);
             alerts = new AlertRequests(window);
             return 0;
-        });
-        Settle();
-        return this;
+        }
     }
 
     // As a platform renders each page: it is enabled for alerts, and a shell's current content is made.
@@ -136,6 +143,7 @@ public sealed partial class Phone : IDisposable
                 "location" => Locate(double.Parse(first, CultureInfo.InvariantCulture), double.Parse(more, CultureInfo.InvariantCulture)),
                 "internet" when rest is "on" or "off" => SetInternet(rest == "on"),
                 "screen" => Screen(),
+                "restart" => Restart(),
                 _ => Commands,
             };
         }
