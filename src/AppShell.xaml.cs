@@ -21,7 +21,7 @@ public partial class AppShell : Shell
 		// Closing the flyout rebuilds the shell inside a new NavigationPage, discarding the
 		// current navigation stack.
 		Application.Current.MainPage = new NavigationPage(new AppShell());
-		Shell.Current.FlyoutIsPresented = false;
+		FlyoutIsPresented = false;
 	}
 
 	async void onNotificationTapped(object sender, TappedEventArgs e)

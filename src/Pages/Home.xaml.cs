@@ -29,7 +29,9 @@ public partial class Home : ContentPage
 
         // All {Binding} expressions in the page, including the balances and carousel items,
         // resolve against this view model instance.
-        BindingContext = new CardsSampleViewModel();
+        BindingContext = vm = new CardsSampleViewModel();
+        // The page's own command: the view model has no RefreshCommand for the XAML binding.
+        pullToRefresh.Command = RefreshCommand;
 
         GetSubscriberId();
 

@@ -122,6 +122,7 @@ public sealed partial class Phone
             case DatePicker date: Add($"date = {date.Date:yyyy-MM-dd}", date, null); break;
             case Switch toggle: Add($"switch = {OnOff(toggle.IsToggled)}", toggle, () => toggle.IsToggled = !toggle.IsToggled); break;
             case CheckBox check: Add($"check = {OnOff(check.IsChecked)}", check, () => check.IsChecked = !check.IsChecked); break;
+            case RefreshView refresh: Add("pull to refresh", refresh, () => refresh.IsRefreshing = true); break;
             case RadioButton radio: Add($"radio \"{radio.Content}\" = {OnOff(radio.IsChecked)}", radio, () => radio.IsChecked = true); return;
         }
         if (element != skip && TapOf(element) != null)

@@ -36,6 +36,8 @@ public partial class HomePage2Detail : ContentPage
         {
             ShowAlert();
         }
+        // The page's own command: the view model has no RefreshCommand for the XAML binding.
+        pullToRefresh.Command = RefreshCommand;
 
         // The initial state matches DataButton_OnClicked: the Data labels and image are active,
         // and the SMS and Voice labels are hidden.

@@ -168,12 +168,12 @@ public class AccountDetailsViewModel : INotifyPropertyChanged
     }
 
     /// <summary>
-    /// Sends no target state and updates neither IsSwitchedToggled nor Items. The roaming row keeps
-    /// its old text until GetAccountDetails runs again.
+    /// Sends no target state and updates neither IsSwitchedToggled nor Items (only the state the
+    /// server returns). The roaming row keeps its old text until GetAccountDetails runs again.
     /// </summary>
     public async void SetRoaming()
     {
-        await _apiServices.ChangeRoamingStateTask();
+        AccountDetails.roamingStatus = await _apiServices.ChangeRoamingStateTask();
     }
 
 

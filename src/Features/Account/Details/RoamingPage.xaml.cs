@@ -14,11 +14,12 @@ public partial class RoamingPage : ContentPage
     }
 
     /// <summary>
-    /// Runs on every toggle of the roaming switch, in either direction, and does not pass the new
-    /// switch value on.
+    /// Runs on every change of the roaming switch, in either direction, and does not pass the new
+    /// switch value on. The binding setting the switch to the server's state on load is no toggle.
     /// </summary>
     private void SwitchCell_OnOnChanged(object sender, ToggledEventArgs e)
     {
-        ViewModel.SetRoaming();
+        if (e.Value != ViewModel.AccountDetails?.roamingStatus)
+            ViewModel.SetRoaming();
     }
 }
