@@ -128,6 +128,26 @@ public class HomeTests
         Assert.IsType<Pages.Home>(phone.Page);
     }
 
+    // Each from a fresh start of the app (several of these pages swallow the back button or replace the main page).
+    static void EachOpens(Phone phone, string menu, params (string Item, string Page)[] tiles)
+    {
+        foreach (var (item, page) in tiles)
+        {
+            phone.Restart();
+            if (menu != null) phone.Tap("menu");
+            Opens(phone, menu, item, page);
+        }
+    }
+
+    [Fact]
+    public void HomeShortcutsOpenTheirPages()
+    {
+        using var phone = LoginTests.Login(Postpaid);
+        EachOpens(phone, null, ("topupnow.png", "RechargePage"), ("recharge_main.png", "RechargePage"), ("paybills.png", "StartPaymentPage"),
+            ("data.png", "BuyPage"), ("store.png", "StoreList"), ("speed.png", "OklarPage"), ("vandalism.png", "VandalismPageStep1"),
+            ("fastconnect.png", "PrepaidOffersPage"), ("Buy Data", "BuyDetailsPage"), ("Recharge", "RechargePage"));
+    }
+
     [Fact]
     public void AccountsMenuTilesOpenTheirPages()
     {
@@ -141,7 +161,7 @@ public class HomeTests
     }
 
     [Fact]
-    public void HuaweiFlyoutAndAppConnectTilesOpenTheirPages()
+    public void HuaweiHomeItsFlyoutAndAppConnectTilesOpenTheirPages()
     {
         using var phone = LoginTests.Login(Prepaid);
         (phone.Manufacturer, phone.Version) = ("HUAWEI", new Version(6, 0));
@@ -150,13 +170,10 @@ public class HomeTests
             ("VELVERO Promotions", "PromotionsMenuPage"), ("VELVERO Shops", "StoreList"), ("KYC", "KYCMenuPage"), ("Investor Relations", "StocksPage"),
             ("Speed Test", "OklarPage"), ("About us", "AboutUsPage"), ("Contact us", "ContactUsPage") })
             Opens(phone, "menu", item, page);
-        foreach (var (item, page) in new[] { ("Speed Test", "OklarPage"), ("Premier League", "PremierLeagueMenuPage"), ("Self Care", "ChatPage"),
-            ("Store Locator", "StoreList"), ("Vandalism", "VandalismPageStep1"), ("Showmaxb", "ShowmaxPackagesPage"), ("Fast Connect", "PrepaidOffersPage") })
-        {
-            phone.Restart();
-            phone.Tap("menu");
-            Opens(phone, "App Connect", item, page);
-        }
+        EachOpens(phone, "App Connect", ("Speed Test", "OklarPage"), ("Premier League", "PremierLeagueMenuPage"), ("Self Care", "ChatPage"),
+            ("Store Locator", "StoreList"), ("Vandalism", "VandalismPageStep1"), ("Showmaxb", "ShowmaxPackagesPage"), ("Fast Connect", "PrepaidOffersPage"));
+        EachOpens(phone, null, ("Balance:", "BalancesPage"), ("buyunclicked.png", "BuyPage"), ("speedunclicked.png", "OklarPage"),
+            ("showmaxb.png", "ShowmaxPackagesPage"), ("quickyc.png", "RechargePage"), ("shopsc.png", "StoreList"), ("smsunclicked.png", "ShowProfilePage"));
         phone.Restart();
         Opens(phone, "menu", "Logout", "LoginScreen");
     }
