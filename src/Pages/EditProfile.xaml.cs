@@ -9,8 +9,8 @@ public partial class EditProfile : ContentPage
 
     public EditProfile()
 	{
-        ExistingCredentials();
         InitializeComponent();
+        ExistingCredentials();
     }
 
     private async void ExistingCredentials()

@@ -94,11 +94,12 @@ public partial class Home : ContentPage
         string[] declined = { "Declined" };
         string[] pending = { "Pending", "Pending Approval" };
 
-        // No reseller record, or a record without a profile, gets the "apply first" alert rather
-        // than a navigation.
+        // No reseller record, or a record without a profile, gets the "apply first" alert, then
+        // the page to apply from.
         if (resellerProfile?.ResellerProfile == null)
         {
             await Application.Current.MainPage.DisplayAlert("Error", "Dear customer, Please note that you do not have a reseller profile. Please apply before you can access this.", "Ok");
+            await Navigation.PushAsync(new VELVEROElectricityResellerOne());
         }
         else
         {

@@ -17,9 +17,10 @@ public partial class ReviewPuchases : ContentPage
         InitializeComponent();
     }
 
-    protected override void OnAppearing()
+    // Shell adds the page to the navigation stack after it appears, so the stack is read once navigated to.
+    protected override void OnNavigatedTo(NavigatedToEventArgs args)
     {
-        base.OnAppearing();
+        base.OnNavigatedTo(args);
         BindingContext = Navigation.NavigationStack.Select(page => page?.BindingContext)
             .OfType<ValidateBuyVelveroCredits>().LastOrDefault();
     }

@@ -1,3 +1,4 @@
+using CommunityToolkit.Maui.Views;
 using VELVERO.Service;
 
 namespace VELVERO.Pages;
@@ -13,6 +14,18 @@ public partial class VELVEROElectricityReseller : ContentPage
     public VELVEROElectricityReseller()
     {
         InitializeComponent();
+    }
+
+    /// <summary>
+    /// Sales are made with the vending credentials kept on the device: until they are saved, the
+    /// approval popup asks for them.
+    /// </summary>
+    protected override async void OnAppearing()
+    {
+        base.OnAppearing();
+        var msisdn = Helpers.Settings.subscriberId;
+        if (await App.Database.GetUserAsync(msisdn.StartsWith("267") ? msisdn.Substring(3) : msisdn) == null)
+            await this.ShowPopupAsync(new ResellerApprovePopup());
     }
 
     /// <summary>

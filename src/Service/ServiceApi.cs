@@ -133,15 +133,15 @@ public partial class ServiceApi
                 var response = await client.GetAsync(Constants.ResellerTransactions);
                 var responseObject = await response.Content.ReadAsStringAsync();
 
-                // Unlike the other fetches, this path never hides the loading dialog, on success
-                // or failure, so the caller must dismiss it.
                 var jsonResponse = JsonConvert.DeserializeObject<ResellerTransactionResponse>(
                     responseObject.Replace("\\", "").TrimStart('"').TrimEnd('"').TrimStart('\\').TrimEnd('\\'));
+                UserDialogs.Instance.HideLoading();
                 return jsonResponse;
             }
         }
         catch (Exception e)
         {
+            UserDialogs.Instance.HideLoading();
             Console.WriteLine(e.StackTrace);
         }
 

@@ -25,9 +25,8 @@ public class TransactionResellerElectricityVM: BaseViewModel
     {
        ResellerTransactionResponse transactionList = await _apiServices.FetchResellerTransactions();
         ObservableCollection<Transaction> myTransactionList = new ObservableCollection<Transaction>();
-        // This assumes the response, Records and Transactions are all non-null. Because the method
-        // is async void, an exception thrown here is not caught by the constructor.
-        foreach (var transaction in transactionList.Records.Transactions)
+        // A failed fetch (no Records or Transactions) leaves the list empty.
+        foreach (var transaction in transactionList?.Records?.Transactions ?? new())
         {
             // A transaction with no CreditMode is treated as a resale and shown as "MANUAL"; any
             // CreditMode marks it as a top-up with that mode.

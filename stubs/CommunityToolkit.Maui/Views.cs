@@ -13,6 +13,18 @@ public class Popup : ContentView
     public void Close(object result = null) => Closed?.Invoke(this, result);
 }
 
+public static class PopupExtensions
+{
+    /// <summary>Shows the popup over the page (a modal page holding it) until it closes, with its result.</summary>
+    public static Task<object> ShowPopupAsync(this Page page, Popup popup)
+    {
+        var closed = new TaskCompletionSource<object>();
+        popup.Closed += async (s, result) => { await page.Navigation.PopModalAsync(); closed.TrySetResult(result); };
+        page.Navigation.PushModalAsync(new ContentPage { Content = popup });
+        return closed.Task;
+    }
+}
+
 /// <summary>
 /// Plays nothing (there is no screen or sound): with ShouldAutoPlay it reports the end of the media
 /// once, right after its page first appears.

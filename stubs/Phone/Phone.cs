@@ -61,6 +61,8 @@ public sealed partial class Phone : IDisposable
         ui.Invoke(() =>
         {
             PhoneHooks.InstallDevice(device);
+            // A fresh app process opens its store anew, in this phone's folder.
+            typeof(VELVERO.App).GetField("_database", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));
             UserDialogs.Instance = dialogs = new PrintedDialogs();
             PrintedDialogs.Output = Show;

@@ -65,7 +65,7 @@ static class ResellerApi
                 : State.Active(old) ? "You are already a registered reseller" : null;
             if (why != null) return Http.Json(new { status = "FAILED", message = why });
             if (old != null) s.Resellers.Remove(old);
-            var r = new Reseller { Number = me.Number, Status = "PENDING", FirstName = a.FirstName, LastName = a.LastName, Email = a.EmailAddress, AccountNumber = "VND" + s.Next().ToString("D6") };
+            var r = new Reseller { Number = me.Number, Status = "Pending", FirstName = a.FirstName, LastName = a.LastName, Email = a.EmailAddress, AccountNumber = "VND" + s.Next().ToString("D6") };
             s.Resellers.Add(r);
             s.Notify(me, "Application received", $"Reseller application {r.AccountNumber} is pending approval", "REGISTRATION");
             return Http.Json(new { status = "SUCCESS", message = "Application received", accountNumber = r.AccountNumber });

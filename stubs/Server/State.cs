@@ -178,7 +178,7 @@ public class State
     public Wallet Wallet(string number, string pin) => Wallets.FirstOrDefault(w => w.Number == Msisdn(number) && w.Pin == pin);
     public Meter Meter(string number) => Meters.FirstOrDefault(m => m.Number == number?.Trim());
     public Reseller ResellerOf(Subscriber s) => Resellers.FirstOrDefault(r => r.Number == s.Number);
-    public static bool Active(Reseller r) => r?.Status is "ACTIVE" or "APPROVED";
+    public static bool Active(Reseller r) => r?.Status is "Active" or "Accepted"; // the statuses Home lets into the reseller area
     public ShowmaxProduct Product(string id) =>
         Showmax.FirstOrDefault(p => p.ShowmaxProductId == id || p.Id.ToString() == id || p.C1OfferCode.ToString() == id);
 
