@@ -25,7 +25,7 @@ public partial class VELVEROElectricityReseller : ContentPage
         base.OnAppearing();
         var msisdn = Helpers.Settings.subscriberId;
         if (await App.Database.GetUserAsync(msisdn.StartsWith("267") ? msisdn.Substring(3) : msisdn) == null)
-            await this.ShowPopupAsync(new ResellerApprovePopup());
+            this.ShowPopup(new ResellerApprovePopup());
     }
 
     /// <summary>

@@ -15,13 +15,11 @@ public class Popup : ContentView
 
 public static class PopupExtensions
 {
-    /// <summary>Shows the popup over the page (a modal page holding it) until it closes, with its result.</summary>
-    public static Task<object> ShowPopupAsync(this Page page, Popup popup)
+    /// <summary>Shows the popup over the page (a modal page holding it) until it closes.</summary>
+    public static async void ShowPopup(this Page page, Popup popup)
     {
-        var closed = new TaskCompletionSource<object>();
-        popup.Closed += async (s, result) => { await page.Navigation.PopModalAsync(); closed.TrySetResult(result); };
-        page.Navigation.PushModalAsync(new ContentPage { Content = popup });
-        return closed.Task;
+        popup.Closed += async (s, result) => await page.Navigation.PopModalAsync();
+        await page.Navigation.PushModalAsync(new ContentPage { Content = popup });
     }
 }
 
