@@ -13,6 +13,16 @@ public class Popup : ContentView
     public void Close(object result = null) => Closed?.Invoke(this, result);
 }
 
+public static class PopupExtensions
+{
+    /// <summary>Shows the popup over the page (a modal page holding it) until it closes.</summary>
+    public static async void ShowPopup(this Page page, Popup popup)
+    {
+        popup.Closed += async (s, result) => await page.Navigation.PopModalAsync();
+        await page.Navigation.PushModalAsync(new ContentPage { Content = popup });
+    }
+}
+
 /// <summary>
 /// Plays nothing (there is no screen or sound): with ShouldAutoPlay it reports the end of the media
 /// once, right after its page first appears.
