@@ -56,6 +56,7 @@ public sealed partial class Phone : IDisposable
             Server = Task.Run(() => ServerHost.StartAsync()).GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("VELVERO_API", Server.ApiAddress());
         }
+        _ = Requests.InFlight; // counting from the app's first request on
         ui = new UiThread(Show);
         DispatcherProvider.SetCurrent(ui);
         ui.Invoke(() =>
@@ -135,7 +136,7 @@ public sealed partial class Phone : IDisposable
     {
         var end = DateTime.UtcNow + Patience;
         for (var quiet = 0; quiet < 3 && DateTime.UtcNow < end; Thread.Sleep(10))
-            quiet = ui.Quiet && (ui.Idle || alerts?.Pending.Count > 0) ? quiet + 1 : 0;
+            quiet = ui.Quiet && Requests.InFlight.None && (ui.Idle || alerts?.Pending.Count > 0) ? quiet + 1 : 0;
     }
 
     /// <summary>Runs the touch on the UI thread, waits for the app to settle and returns the screen.</summary>
