@@ -8,10 +8,12 @@ sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<st
 {
     public static readonly Requests InFlight = new();
     int count;
+    long lastAnswer;
 
     Requests() => DiagnosticListener.AllListeners.Subscribe(this);
 
-    public bool None => Volatile.Read(ref count) == 0;
+    // An answer's body is still read after its headers arrive: a short grace covers that.
+    public bool None => Volatile.Read(ref count) == 0 && Environment.TickCount64 - Interlocked.Read(ref lastAnswer) > 150;
 
     public void OnNext(DiagnosticListener listener)
     {
@@ -21,7 +23,11 @@ sealed class Requests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<st
     public void OnNext(KeyValuePair<string, object> e)
     {
         if (e.Key == "System.Net.Http.Request") Interlocked.Increment(ref count);
-        else if (e.Key == "System.Net.Http.Response") Interlocked.Decrement(ref count);
+        else if (e.Key == "System.Net.Http.Response")
+        {
+            Interlocked.Exchange(ref lastAnswer, Environment.TickCount64);
+            Interlocked.Decrement(ref count);
+        }
     }
 
     public void OnCompleted() { }
