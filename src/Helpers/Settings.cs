@@ -1,8 +1,9 @@
 namespace VELVERO.Helpers;
 
 /// <summary>
-/// The app's settings, kept in Preferences so they outlive a restart. Strings start empty and flags
-/// false; AccountsCollection (a JSON list of AccountSession) starts null and is set null on logout.
+/// The app's settings, kept in Preferences so they outlive a restart. Strings start empty (isSubMinor
+/// "false", as only a citizen's bio data sets it) and flags false; AccountsCollection (a JSON list of
+/// AccountSession) starts null and is set null on logout.
 /// </summary>
 public static class Settings
 {
@@ -15,7 +16,7 @@ public static class Settings
     public static string KycType { get => Preferences.Default.Get<string>(nameof(KycType), string.Empty); set => Preferences.Default.Set(nameof(KycType), value); }
     public static string AccountsCollection { get => Preferences.Default.Get<string>(nameof(AccountsCollection), null); set => Preferences.Default.Set(nameof(AccountsCollection), value); }
     public static string IsSmegaKyCRequest { get => Preferences.Default.Get<string>(nameof(IsSmegaKyCRequest), string.Empty); set => Preferences.Default.Set(nameof(IsSmegaKyCRequest), value); }
-    public static string isSubMinor { get => Preferences.Default.Get<string>(nameof(isSubMinor), string.Empty); set => Preferences.Default.Set(nameof(isSubMinor), value); }
+    public static string isSubMinor { get => Preferences.Default.Get<string>(nameof(isSubMinor), "false"); set => Preferences.Default.Set(nameof(isSubMinor), value); }
     public static string IsZeroRated { get => Preferences.Default.Get<string>(nameof(IsZeroRated), string.Empty); set => Preferences.Default.Set(nameof(IsZeroRated), value); }
     public static string IsMobileNumber { get => Preferences.Default.Get<string>(nameof(IsMobileNumber), string.Empty); set => Preferences.Default.Set(nameof(IsMobileNumber), value); }
     public static string CoreBalanceAmount { get => Preferences.Default.Get<string>(nameof(CoreBalanceAmount), string.Empty); set => Preferences.Default.Set(nameof(CoreBalanceAmount), value); }

@@ -62,6 +62,7 @@ public sealed partial class Phone : IDisposable
         ui.Invoke(() =>
         {
             PhoneHooks.InstallDevice(device);
+            PermissionAnswers.Install(Show);
             // A fresh app process opens its store anew, in this phone's folder.
             typeof(VELVERO.App).GetField("_database", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             PhoneHooks.SetMainThread(() => !ui.IsDispatchRequired, a => ui.Dispatch(a));

@@ -64,8 +64,8 @@ public sealed class KycTests : IDisposable
         phone.Tap("Confirm OTP");
     }
 
-    /// <summary>Job 30: a citizen's bio form for 74123456, the Omang given.</summary>
-    void Citizen(string omang)
+    /// <summary>Job 30: a citizen's bio form for 74123456, the Omang and birth date given.</summary>
+    void Citizen(string omang, string born = "1995-03-04")
     {
         Number("SIM", "74123456");
         Confirm("74123456");
@@ -74,7 +74,7 @@ public sealed class KycTests : IDisposable
         phone.Type("3", "Lesego");
         phone.Type("4", "Tau");
         phone.Type("5", "74123456");
-        phone.Type("9", "1995-03-04");
+        phone.Type("9", born);
         phone.Pick("10", 0);
         phone.Type("11", omang);
         phone.Type("14", "2030-01-01");
@@ -140,18 +140,85 @@ public sealed class KycTests : IDisposable
         Assert.IsType<SubscriberStartTabbedPage>(phone.Page);
     }
 
-    // The signature step after these calls Essentials' Permissions, which can't be answered here (README).
-    [Fact]
-    public void IdPhotosAreStoredAndLeadToTheSignature()
+    /// <summary>Job 31: both ID photos, then the declaration ticked and the signature saved.</summary>
+    void PhotosAndSignature()
     {
-        Citizen("123421234");
         phone.WaitFor("FRONT");
         Upload("Upload Omang/ Passport", "Take a Picture");
         Upload("Upload Omang/ Passport", "Select from Gallery");
-        phone.WaitFor("Add A Signature");
+        Sign("Add A Signature");
+    }
+
+    void Sign(string title)
+    {
+        phone.WaitFor(title);
+        phone.Tap("NotSelected.png");
+        Assert.Contains("[permission] StorageWrite", phone.Tap("Save"));
+    }
+
+    [Fact]
+    public void ACitizensPhotosAndSignatureAreStoredAndEndTheRegistration()
+    {
+        Citizen("123421234");
+        PhotosAndSignature();
+        phone.WaitFor("KYC information was submitted successfully");
         var images = State.Kyc["26774123456"].Images;
         Assert.Equal(Png, State.Images[images["identityImageUrl"]["images/".Length..]]);
-        Assert.True(images.ContainsKey("identityImageUrlBack"));
+        Assert.Equal(["identityImageUrl", "identityImageUrlBack", "signature"], images.Keys.Order());
+    }
+
+    [Fact]
+    public void AnEmptyPhotoIsNotUploaded()
+    {
+        Citizen("123421234");
+        phone.WaitFor("FRONT");
+        File.WriteAllBytes(png, []);
+        phone.Photo(png);
+        phone.Tap("Upload Omang/ Passport");
+        Assert.Contains("Image was not uploaded", phone.Answer("Take a Picture"));
+        Assert.IsType<Subscriberform2Page>(phone.Page);
+        Assert.Empty(State.Kyc["26774123456"].Images);
+    }
+
+    // Only a citizen's birth date sets isSubMinor; a foreign adult's signature still leads to the end page.
+    [Fact]
+    public void AForeignersRegistrationByPassportEnds()
+    {
+        Number("SIM", "75345678");
+        Confirm("75345678");
+        phone.WaitFor("Botswana");
+        phone.Pick("2", 1);
+        phone.Type("3", "Thabo");
+        phone.Type("4", "Nkosi");
+        phone.Type("5", "75345678");
+        phone.Type("9", "1980-05-06");
+        phone.Pick("10", 1);
+        phone.Type("14", "A1234567");
+        phone.Type("17", "2020-01-01");
+        phone.Type("20", "2030-01-01");
+        phone.Type("22", "P O Box 9 Gaborone");
+        phone.Type("23", "Plot 12");
+        phone.Tap("Next");
+        PhotosAndSignature();
+        phone.WaitFor("KYC information was submitted successfully");
+        Assert.Equal("A1234567", State.Kyc["26775345678"]["Passport"]);
+        Assert.True(State.Kyc["26775345678"].Images.ContainsKey("signature"));
+    }
+
+    [Fact]
+    public void AMinorsRegistrationGoesOnWithTheGuardian()
+    {
+        Citizen("123421234", "2014-06-01");
+        PhotosAndSignature();
+        phone.WaitFor("Guardian ID: Front");
+        Upload("Upload Omang/ Passport", "Take a Picture");
+        Upload("Upload Omang/ Passport", "Select from Gallery");
+        phone.WaitFor("Guardian Photo");
+        Upload("Upload Photo", "Take a Picture");
+        Sign("Guardian Signature");
+        phone.WaitFor("KYC information was submitted successfully");
+        Assert.Equal(["guardianIdentityImageUrl", "guardianIdentityImageUrlBack", "guardianPhoto", "guardianSignature", "identityImageUrl", "identityImageUrlBack", "signature"],
+            State.Kyc["26774123456"].Images.Keys.Order());
     }
 
     [Fact]

@@ -38,6 +38,19 @@ public class SupportTests
     }
 
     [Fact]
+    public void ASignedInStoreListAsksForTheLocationAndOpensTheMap()
+    {
+        using var phone = LogIn(new Phone());
+        phone.Locate(-19.98, 23.42);
+        phone.Tap("menu");
+        phone.Tap("VELVERO Shops");
+        phone.WaitFor("Maun Mall");
+        var map = phone.Tap("Maun Mall");
+        Assert.Contains("[permission] LocationWhenInUse", map);
+        Assert.Contains("G. Seitshiro", map);
+    }
+
+    [Fact]
     public void SelfCareOpensTheSupportChat()
     {
         using var phone = LogIn(new Phone { Manufacturer = "HUAWEI", Version = new Version(6, 0) });
