@@ -36,8 +36,9 @@ public class Kyc
 {
     /// <summary>The registration form as posted (FirstName, Omang, DateOfBirth dd-MM-yyyy, ...).</summary>
     public Dictionary<string, string> Fields = new(), Company = new(), Images = new();
+    /// <summary>A person: both ID sides and the signature; a company: its certificate (sent as the ID front) and the signature.</summary>
     public bool Complete => (Fields.ContainsKey("FirstName") || Company.Count > 0)
-        && new[] { "identityImageUrl", "identityImageUrlBack", "signature" }.All(Images.ContainsKey);
+        && (Company.Count > 0 ? ["identityImageUrl", "signature"] : new[] { "identityImageUrl", "identityImageUrlBack", "signature" }).All(Images.ContainsKey);
     public string this[string field] => Fields.GetValueOrDefault(field) ?? "";
 }
 public class ShowmaxProduct { public int Id, C1OfferCode; public string ShowmaxProductId, Name; public decimal Price; }

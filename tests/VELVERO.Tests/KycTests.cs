@@ -253,6 +253,58 @@ public sealed class KycTests : IDisposable
         Assert.IsType<SMEGAFORMPage>(phone.Page);
     }
 
+    /// <summary>Job 33: the company part of the bio page for 74123456, the company's name given.</summary>
+    string Company(string name)
+    {
+        Number("SIM", "74123456");
+        Confirm("74123456");
+        phone.WaitFor("Register Company");
+        phone.Type("Company Subscriber Number", "74123456");
+        phone.Type("Company Name", name);
+        phone.Type("Company UIN", "BW00001234567");
+        phone.Type("Company Postal Address", "P O Box 100 Maun");
+        phone.Type("Company Physical Address", "Plot 5 Maun Mall");
+        return phone.Tap("Register Company");
+    }
+
+    [Fact]
+    public void ACompanyIsRegisteredWithItsContactCertificateAndSignature()
+    {
+        Company("Maun Traders");
+        phone.WaitFor("Company Contact Person");
+        phone.Type("1", "74123456");
+        phone.Pick("2", 0);
+        phone.Type("3", "Kabo");
+        phone.Type("4", "Phiri");
+        phone.Type("5", "74123456");
+        phone.Type("9", "1985-02-03");
+        phone.Pick("10", 1);
+        phone.Type("11", "123411234");
+        phone.Type("14", "2030-05-05");
+        phone.Type("16", "P O Box 100 Maun");
+        phone.Type("17", "Plot 5");
+        phone.Tap("Next");
+        phone.WaitFor("Upload Company Certificate");
+        phone.Photo(png);
+        phone.Tap("Upload Certificate");
+        phone.Answer("Select from Gallery");
+        phone.WaitFor("Company certificate was successfully uploaded");
+        phone.Answer("");
+        Sign("Add A Signature");
+        phone.WaitFor("KYC information was submitted successfully");
+        var kyc = State.Kyc["26774123456"];
+        Assert.Equal(("Maun Traders", "BW00001234567"), (kyc.Company["CompanyName"], kyc.Company["CompanyUIN"]));
+        Assert.True(kyc.Complete);
+    }
+
+    [Fact]
+    public void ACompanyWithoutANameIsRefused()
+    {
+        Assert.Contains("Please fill all fields", Company(""));
+        Assert.IsType<SubscriberStartTabbedPage>(phone.Page);
+        Assert.False(State.Kyc.ContainsKey("26774123456"));
+    }
+
     void Swap(string sim)
     {
         Menu("SIM SWAP");

@@ -94,6 +94,18 @@ public class SubscriberBioViewModel : BaseViewModel
             command.Execute(this);
     });
 
+    /// <summary>
+    /// The company part's button, as AddSubscriberIndividualCommand: AddCompanyKYCCommand checks the
+    /// company values before the button's Clicked handler reads canExecuteSaveCompany.
+    /// </summary>
+    public ICommand AddSubscriberCompanyCommand => new Command(() =>
+    {
+        var command = new AddCompanyKYCCommand(this);
+        canExecuteSaveCompany = command.CanExecute(this);
+        if (canExecuteSaveCompany)
+            command.Execute(this);
+    });
+
     public void AddCitizen() => Submit(_apiServices.AddNewCitizenSubscriberSimTask);
 
     public void AddForeigner() => Submit(_apiServices.AddNewNonCitizenSubscriberSimTask);
@@ -114,20 +126,15 @@ public class SubscriberBioViewModel : BaseViewModel
         UserDialogs.Instance.HideLoading();
     }
 
-    /// <summary>
-    /// The service returns a null CompanyName on failure; only a stored company opens the
-    /// company page.
-    /// </summary>
     public async void AddCompany()
     {
         UserDialogs.Instance.ShowLoading("Submitting...");
-        var company = await _apiServices.AddNewConpanySubscriberSimTask(new KYCCompany
+        await _apiServices.AddNewConpanySubscriberSimTask(new KYCCompany
         {
             CompanyName = CompanyName, CompanyUIN = CompanyUIN, CompanyContactNumber = CompanySubscriberNumber,
             CompanyPostalAddress = CompanyPostalAddress, CompanyPhysicalAddress = CompanyPhysicalAddress
         });
         UserDialogs.Instance.HideLoading();
-        canExecuteSaveCompany = company?.CompanyName != null;
     }
 
     bool Set<T>(ref T field, T value, [CallerMemberName] string name = null)
