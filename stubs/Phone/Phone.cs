@@ -247,6 +247,16 @@ public sealed partial class Phone : IDisposable
             else if (DateTime.UtcNow > end) throw new TimeoutException($"\"{text}\" not on the screen:\n{screen}");
     }
 
+    /// <summary>Waits until a value the app loads in the background is on the page on top (read on the UI
+    /// thread); throws if it isn't in time.</summary>
+    public T WaitFor<T>(Func<Page, T> read, double seconds = 10) where T : class
+    {
+        var end = DateTime.UtcNow.AddSeconds(seconds);
+        for (T value; ; Thread.Sleep(50))
+            if ((value = ui.Invoke(() => read(Top(out _)))) != null) return value;
+            else if (DateTime.UtcNow > end) throw new TimeoutException($"{typeof(T).Name} not loaded on {Page.GetType().Name}");
+    }
+
     public void Dispose()
     {
         if (ui != null)

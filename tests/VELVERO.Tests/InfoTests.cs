@@ -21,15 +21,16 @@ public class InfoTests
     public void PromotionsListOffersAndCompetitionsApart()
     {
         using var phone = Menu("VELVERO Promotions");
-        Assert.EndsWith("img/banner2.png", ((AcountViewModel)phone.Page.BindingContext).AppsBannerUrl);
-        var offers = phone.Tap("Offers");
-        Assert.Contains("item \"Data deals\"", offers);
+        // The view model loads its banners from a task nothing awaits: wait for the value itself.
+        Assert.EndsWith("img/banner2.png", phone.WaitFor(p => ((AcountViewModel)p.BindingContext).AppsBannerUrl));
+        phone.Tap("Offers");
+        var offers = phone.WaitFor("item \"Data deals\"");
         Assert.DoesNotContain("Win a phone", offers);
         Assert.Contains("CompetitionDetailPage \"Showmax on us\"", phone.Tap("Showmax on us"));
         phone.Back();
         phone.Back();
-        var competitions = phone.Tap("Competitions");
-        Assert.Contains("item \"Win a phone\"", competitions);
+        phone.Tap("Competitions");
+        var competitions = phone.WaitFor("item \"Win a phone\"");
         Assert.DoesNotContain("Data deals", competitions);
     }
 

@@ -77,13 +77,23 @@ public class LoginTests
         Assert.IsType<VELVERO.Pages.Home>(phone.Page);
     }
 
-    [Fact]
-    public void WrongOtpIsRefused()
+    /// <summary>A wrong code is refused with the loader gone, so the right one can be typed.</summary>
+    static void WrongCodeFirst(Phone phone)
     {
-        using var phone = Proceed("71234567");
         phone.Type("Enter OTP", "0000");
         phone.Tap("Verify");
-        phone.WaitFor("OTP verification failed");
+        Assert.DoesNotContain("[loading]", phone.WaitFor("OTP verification failed"));
+        phone.Answer("Ok");
+        phone.Type("Enter OTP", Otp(phone));
+        phone.Tap("Verify");
+    }
+
+    [Fact]
+    public void AWrongCodeIsRefusedThenTheRightOneLogsIn()
+    {
+        using var phone = Proceed("71234567");
+        WrongCodeFirst(phone);
+        phone.WaitFor("Prepaid - 26771234567");
     }
 
     [Fact]
@@ -218,8 +228,7 @@ public class LoginTests
         OpenAddAccount(phone);
         phone.Type("Subscriber Number", "72345678");
         phone.Tap("Proceed");
-        phone.Type("Enter OTP", Otp(phone));
-        phone.Tap("Verify");
+        WrongCodeFirst(phone);
         phone.WaitFor("26772345678");
         Assert.IsType<SelectAccountPage>(phone.Page);
         phone.Tap("26771234567");

@@ -71,10 +71,16 @@ public class ShopTests
     }
 
     [Fact]
-    public void AirtimeRechargeByCardShowsTheCardPage()
+    public void AirtimeRechargeAsksForAPaymentMethodThenShowsTheCardPage()
     {
         using var phone = LogIn();
-        Recharge(phone, 0, "50");
+        phone.Tap("recharge_main.png");
+        phone.Type("airtime", "50");
+        phone.Tap("NotSelected.png");
+        var screen = phone.Tap("Recharge");
+        Assert.Contains("Please select a payment method", screen);
+        Assert.DoesNotContain("[crash]", screen);
+        phone.Pick("Select Payment Method", 0);
         Assert.Contains("[web] http", phone.Tap("Recharge"));
         Assert.Equal("QuikRechargePage", phone.Page.GetType().Name);
     }

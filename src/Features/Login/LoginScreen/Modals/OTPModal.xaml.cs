@@ -142,6 +142,7 @@ public partial class OTPModal : ContentPage, IModalPage
 
         else
         {
+            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
             await Application.Current.MainPage.DisplayAlert("Verification Error",
                 "OTP verification failed, check if you have selected the right verification method for your account and try again",
                 "Ok");

@@ -33,6 +33,14 @@ public partial class RechargePage
 
     private async void Button_OnClicked(object sender, EventArgs e)
     {
+        // With no method picked, the label under the picker says so and nothing is sent.
+        ViewModel.PaymentMethodHasError = selectPaymentMethod.SelectedItem == null;
+        if (ViewModel.PaymentMethodHasError)
+        {
+            ViewModel.PaymentMethodErrorText = "Please select a payment method";
+            return;
+        }
+
         var quicky = new QuickRecharge()
         {
             amount = EnterOwnAmountRecharge.Text,

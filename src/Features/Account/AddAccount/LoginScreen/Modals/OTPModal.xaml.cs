@@ -160,7 +160,7 @@ public partial class OTPModal : IModalPage
        }
        else 
        {
-           
+           UserDialogs.Instance.HideLoading();
            await Application.Current.MainPage.DisplayAlert("Verification Error","OTP verification failed, check if you have selected the right verification method for your account and try again","Ok");
        }
            
