@@ -38,7 +38,8 @@ public class Kyc
     public Dictionary<string, string> Fields = new(), Company = new(), Images = new();
     /// <summary>A person: both ID sides and the signature; a company: its certificate (sent as the ID front) and the signature.</summary>
     public bool Complete => (Fields.ContainsKey("FirstName") || Company.Count > 0)
-        && (Company.Count > 0 ? ["identityImageUrl", "signature"] : new[] { "identityImageUrl", "identityImageUrlBack", "signature" }).All(Images.ContainsKey);
+        && Images.ContainsKey("identityImageUrl") && Images.ContainsKey("signature")
+        && (Company.Count > 0 || Images.ContainsKey("identityImageUrlBack"));
     public string this[string field] => Fields.GetValueOrDefault(field) ?? "";
 }
 public class ShowmaxProduct { public int Id, C1OfferCode; public string ShowmaxProductId, Name; public decimal Price; }

@@ -285,11 +285,7 @@ public sealed class KycTests : IDisposable
         phone.Type("17", "Plot 5");
         phone.Tap("Next");
         phone.WaitFor("Upload Company Certificate");
-        phone.Photo(png);
-        phone.Tap("Upload Certificate");
-        phone.Answer("Select from Gallery");
-        phone.WaitFor("Company certificate was successfully uploaded");
-        phone.Answer("");
+        Upload("Upload Certificate", "Select from Gallery");
         Sign("Add A Signature");
         phone.WaitFor("KYC information was submitted successfully");
         var kyc = State.Kyc["26774123456"];
