@@ -236,6 +236,8 @@ public class LoginPageViewModel : INotifyPropertyChanged
                 // main thread further down.
                 Task.Run(async () =>
                 {           
+                    try
+                    {
                     var sessionResult = await _apiServices.LoginAsync("267" + username, password);
                     var otpResult = sessionResult;
                     if (otpResult != null)
@@ -286,7 +288,7 @@ public class LoginPageViewModel : INotifyPropertyChanged
                                     };
                                     msgSummary.Add(account);
                                 }
-                                else
+                                else if (!msgSummary.Any(r => r.PhoneNumber == otpResult.subscriberId))
                                 {
                                     var account = new AccountSession
                                     {
@@ -313,6 +315,7 @@ public class LoginPageViewModel : INotifyPropertyChanged
                             };
                             msgSummary.Add(account);
                         }
+                        Settings.AccountsCollection = JsonConvert.SerializeObject(msgSummary);
                         UserDialogs.Instance.HideLoading();
 
                         Microsoft.Maui.Controls.Device.BeginInvokeOnMainThread(async () =>
@@ -322,10 +325,22 @@ public class LoginPageViewModel : INotifyPropertyChanged
                     }
                     else
                     {
-                        await Application.Current.MainPage.DisplayAlert("Error", "This number is not recognized as a VELVERO subscriber", "ok");
+                        Microsoft.Maui.Controls.Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            await Application.Current.MainPage.DisplayAlert("Error", "This number is not recognized as a VELVERO subscriber", "ok");
+                        });
                        
                     }
                    
+                    }
+                    catch (Exception ex)
+                    {
+                        UserDialogs.Instance.HideLoading();
+                        Microsoft.Maui.Controls.Device.BeginInvokeOnMainThread(async () =>
+                        {
+                            await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "ok");
+                        });
+                    }
                 });
 
                 break;
