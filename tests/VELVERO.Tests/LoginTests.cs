@@ -222,6 +222,19 @@ public class LoginTests
     }
 
     [Fact]
+    public void AddingTheSignedInNumberAgainKeepsItsAccount()
+    {
+        using var phone = Login();
+        OpenAddAccount(phone);
+        phone.Type("Subscriber Number", "71234567");
+        phone.Tap("Proceed");
+        phone.Type("Enter OTP", Otp(phone));
+        phone.Tap("Verify");
+        Assert.Contains("Updated session for: 26771234567", phone.WaitFor("26771234567"));
+        Assert.IsType<SelectAccountPage>(phone.Page);
+    }
+
+    [Fact]
     public void AddSecondAccountAndSwitchBack()
     {
         using var phone = Login();

@@ -81,7 +81,7 @@ public partial class OTPModal : IModalPage
                    accountBalances.Remove(existingAccount);
                }
 
-               if (accountBalances.Count>=1)
+               if (accountBalances.Count>=1 || existingAccount!=null)
                {
                    foreach (var a in accountBalances)
                    {
@@ -186,7 +186,7 @@ public partial class OTPModal : IModalPage
         VerifyOTPBtn.IsEnabled = false;
         if (!string.IsNullOrEmpty(e.OldTextValue) && e.OldTextValue.Length >= 1)
         {
-            if (e.OldTextValue.Length >= 4)
+            if (e.OldTextValue.Length >= 4 && !string.IsNullOrEmpty(e.NewTextValue))
             {
                 VerifyOTPBtn.IsEnabled = true;
             }
