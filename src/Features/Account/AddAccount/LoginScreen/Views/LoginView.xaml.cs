@@ -29,7 +29,7 @@ public partial class LoginView : ContentView
                 this.username.MaxLength = 8;
                 // Sets the text only; helpertext starts hidden and is never shown here.
                 helpertext.Text = "Incorrect number";
-                if (username.Length >= 5)
+                if (username.Length >= 5 && !string.IsNullOrEmpty(e.NewTextValue))
                 {
                     ProccedBtn.IsEnabled = true;
                 }
