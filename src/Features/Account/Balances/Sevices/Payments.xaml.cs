@@ -27,16 +27,20 @@ namespace VELVERO.Features.Account.Balances.Sevices
         {
             try
             {
-                // The frame is disabled only after the push completes, so a second tap during
-                // navigation can push the page twice.
-                await Navigation.PushAsync(new VELVERO.Features.Shop.Postpaid.Mobile.StartPaymentPage());
+                // The frame is disabled while the push runs, so a second tap during
+                // navigation cannot push the page twice.
                 ((Frame)sender).IsEnabled = false;
+                await Navigation.PushAsync(new VELVERO.Features.Shop.Postpaid.Mobile.StartPaymentPage());
             }
             catch (Exception ex)
             {
                 // Failures are only written to the console; the user sees no message and the frame
-                // stays enabled.
+                // is enabled again.
                 Console.WriteLine("Error occurred: " + ex.Message);
+            }
+            finally
+            {
+                ((Frame)sender).IsEnabled = true;
             }
         }
 
@@ -44,12 +48,16 @@ namespace VELVERO.Features.Account.Balances.Sevices
         {
             try
             {
-                await Navigation.PushAsync(new VELVERO.Features.Apps.FastConnect.PrepaidOffersPage());
                 ((Frame)sender).IsEnabled = false;
+                await Navigation.PushAsync(new VELVERO.Features.Apps.FastConnect.PrepaidOffersPage());
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Error occurred: " + ex.Message);
+            }
+            finally
+            {
+                ((Frame)sender).IsEnabled = true;
             }
         }
         
