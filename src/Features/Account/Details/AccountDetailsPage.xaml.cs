@@ -53,7 +53,7 @@ public partial class AccountDetailsPage : ContentPage
         var stream = await photo.OpenReadAsync();
 
         byte[] bytes = new byte[stream.Length];
-        await stream.ReadAsync(bytes, 0, (int)stream.Length);
+        await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
         string base64 = Convert.ToBase64String(bytes);
         UploadFileToService(base64);
     }
@@ -71,7 +71,7 @@ public partial class AccountDetailsPage : ContentPage
         var stream = await photo.OpenReadAsync();
 
         byte[] bytes = new byte[stream.Length];
-        await stream.ReadAsync(bytes, 0, (int)stream.Length);
+        await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
         string base64 = Convert.ToBase64String(bytes);
         UploadFileToService(base64);
     }
@@ -91,9 +91,17 @@ public partial class AccountDetailsPage : ContentPage
                 {
                     { new StringContent(base64), "ImageData" }
                 };
-            var httpResponse = await client.PostAsync(Constants.ApiAddress + "uploadPicture", form);
-            var jsonContent = httpResponse.Content.ReadAsStringAsync().Result;
-            SubscriberSessionData session = JsonConvert.DeserializeObject<SubscriberSessionData>(jsonContent);
+            SubscriberSessionData session;
+            try
+            {
+                var httpResponse = await client.PostAsync(Constants.ApiAddress + "uploadPicture", form);
+                var jsonContent = await httpResponse.Content.ReadAsStringAsync();
+                session = JsonConvert.DeserializeObject<SubscriberSessionData>(jsonContent);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (session != null)
             {
                 Settings.sessionId = session.id;
