@@ -1,6 +1,7 @@
 // Stand-in for Mopups (not served here): the popup page, its scale animation and the popup
-// navigation the app calls. Popups sit on one stack shared by every PopupNavigation; the page on
-// top of it is what the screen shows. Animations are kept as set: nothing is drawn here.
+// navigation the app calls. Each PopupNavigation keeps its own stack; MopupService.Instance is the
+// one the app and the screen share, and the page on top of its stack is what the screen shows.
+// Animations are kept as set: nothing is drawn here.
 using Microsoft.Maui.Controls;
 using Mopups.Animations;
 using Mopups.Interfaces;
@@ -26,7 +27,7 @@ namespace Mopups.Services
 {
     public class PopupNavigation : IPopupNavigation
     {
-        static readonly List<PopupPage> stack = new();
+        readonly List<PopupPage> stack = new();
 
         /// <summary>The popups shown, the top one last.</summary>
         public IReadOnlyList<PopupPage> PopupStack => stack;
@@ -45,6 +46,11 @@ namespace Mopups.Services
             stack.RemoveAt(stack.Count - 1);
             return Task.CompletedTask;
         }
+    }
+
+    public static class MopupService
+    {
+        public static IPopupNavigation Instance { get; } = new PopupNavigation();
     }
 }
 

@@ -209,7 +209,7 @@ public sealed partial class Phone : IDisposable
         var top = Top(out _);
         if (top is Shell { FlyoutIsPresented: true } shell) shell.FlyoutIsPresented = false;
         else if (top.Parent is FlyoutPage { IsPresented: true } flyout) flyout.IsPresented = false;
-        else if (top is PopupPage popup) { if (!popup.SendBackButtonPressed()) new PopupNavigation().PopAsync(); }
+        else if (top is PopupPage popup) { if (!popup.SendBackButtonPressed()) MopupService.Instance.PopAsync(); }
         else if (!((IWindow)window).BackButtonClicked()) Show("[back] nothing to go back to: the app goes to the background");
     });
 

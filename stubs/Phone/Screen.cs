@@ -33,7 +33,7 @@ public sealed partial class Phone
     Page Top(out List<string> path)
     {
         path = [];
-        Page page = new PopupNavigation().PopupStack.LastOrDefault() ?? window.Navigation.ModalStack.LastOrDefault() ?? window.Page;
+        Page page = MopupService.Instance.PopupStack.LastOrDefault() ?? window.Navigation.ModalStack.LastOrDefault() ?? window.Page;
         for (var next = page; next != null; page = next ?? page)
         {
             path.Add(page.GetType().Name);

@@ -20,7 +20,7 @@ public partial class AdPop : PopupPage
         object sender,
         EventArgs e)
     {
-        await new PopupNavigation().PopAsync();
+        await MopupService.Instance.PopAsync();
     }
 
 }

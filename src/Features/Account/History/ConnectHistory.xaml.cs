@@ -25,7 +25,7 @@ public partial class ConnectHistory : ContentPage
         // yields null and the imageUrl access throws.
         await vm.GetPromotions();
         var pop = new AdPop(vm.Adverts.LastOrDefault().imageUrl);
-        await new PopupNavigation().PushAsync(pop);
+        await MopupService.Instance.PushAsync(pop);
        
     }
 
@@ -42,7 +42,7 @@ public partial class ConnectHistory : ContentPage
         {
             if (versions.Major < 7)
             {
-                new PopupNavigation().PopAsync();
+                MopupService.Instance.PopAsync();
                 Application.Current.MainPage = new NavigationPage(new AppShell());
                 return true;
 
