@@ -22,9 +22,12 @@ public partial class ConnectHistory : ContentPage
     async void OpenDialog()
     {
         // Promotions must be loaded before the last advert is read; with no adverts LastOrDefault
-        // yields null and the imageUrl access throws.
+        // yields null and no popup is shown.
         await vm.GetPromotions();
-        var pop = new AdPop(vm.Adverts.LastOrDefault().imageUrl);
+        var advert = vm.Adverts?.LastOrDefault();
+        if (advert == null)
+            return;
+        var pop = new AdPop(advert.imageUrl);
         await MopupService.Instance.PushAsync(pop);
        
     }
