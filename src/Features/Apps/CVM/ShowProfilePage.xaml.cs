@@ -11,6 +11,7 @@ public partial class ShowProfilePage : ContentPage
     public ProfileViewModel ViewModel;
 
     private ServiceApi _apiServices;
+    private bool _isSpinning;
     public ShowProfilePage()
     {
         _apiServices = new ServiceApi();
@@ -84,6 +85,11 @@ public partial class ShowProfilePage : ContentPage
     }
     private void AnimationView_OnOnClick(object sender, EventArgs e)
     {
+        if (_isSpinning)
+        {
+            return;
+        }
+        _isSpinning = true;
         animationView.IsAnimationEnabled = true;
         LoadPoints();
     }
@@ -91,8 +97,8 @@ public partial class ShowProfilePage : ContentPage
     private async void LoadPoints()
     {
         // The wait lets the wheel animation play before the reward call; it ends only when the
-        // call's result replaces or covers the page, and repeat taps each start another delay and
-        // another claim.
+        // call's result replaces or covers the page, and taps are ignored until the claim
+        // finishes.
         await Task.Delay(2800);//The length of the animation
         CallSpinAndWindApi();
     }
@@ -132,6 +138,7 @@ public partial class ShowProfilePage : ContentPage
 
 
         }
+        _isSpinning = false;
 
     }
 
