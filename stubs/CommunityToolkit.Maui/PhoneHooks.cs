@@ -21,6 +21,7 @@ public static class PhoneHooks
         if (device is IPreferences prefs) Preferences.SetDefault(prefs);
         if (device is IMediaPicker picker) MediaPicker.SetDefault(picker);
         if (device is IBrowser browser) Browser.SetDefault(browser);
+        if (device is ILauncher launcher) Launcher.SetDefault(launcher);
         if (device is IPhoneDialer dialer) PhoneDialer.SetDefault(dialer);
         if (device is IShare share) Share.SetDefault(share);
         if (device is IClipboard clipboard) Clipboard.SetDefault(clipboard);

@@ -1,7 +1,7 @@
 // Stand-in for the phone's device services, installed into MAUI Essentials: DeviceInfo (set from
 // VELVERO_PHONE_MANUFACTURER / _MODEL / _VERSION), Connectivity, Preferences, FileSystem (a folder of this
-// phone's own), MediaPicker (the file given by `photo`), Browser, PhoneDialer, Share and Clipboard (each
-// shows what it was asked as a screen line) and Geolocation (the place given by `location`).
+// phone's own), MediaPicker (the file given by `photo`), Browser, Launcher, PhoneDialer, Share and Clipboard
+// (each shows what it was asked as a screen line) and Geolocation (the place given by `location`).
 using CommunityToolkit.Maui.Headless;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -15,7 +15,7 @@ using Microsoft.Maui.Storage;
 namespace PhoneStandIn;
 
 sealed class Device(string folder, Action<string> show)
-    : IDeviceInfo, IConnectivity, IPreferences, IFileSystem, IMediaPicker, IBrowser, IPhoneDialer, IShare, IClipboard, IGeolocation
+    : IDeviceInfo, IConnectivity, IPreferences, IFileSystem, IMediaPicker, IBrowser, ILauncher, IPhoneDialer, IShare, IClipboard, IGeolocation
 {
     static string Setting(string name) => Environment.GetEnvironmentVariable("VELVERO_PHONE_" + name);
 
@@ -87,6 +87,16 @@ sealed class Device(string folder, Action<string> show)
         show($"[browser] {uri}");
         return Task.FromResult(true);
     }
+
+    /// <summary>Hands the address to the app that opens it, as the phone does for mailto: or tel:.</summary>
+    public Task<bool> OpenAsync(Uri uri)
+    {
+        show($"[launcher] {uri}");
+        return Task.FromResult(true);
+    }
+    public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+    public Task<bool> TryOpenAsync(Uri uri) => OpenAsync(uri);
+    public Task<bool> OpenAsync(OpenFileRequest request) => throw new NotSupportedException();
 
     public bool IsSupported => true;
     public void Open(string number) => show($"[dialer] {number}");

@@ -109,11 +109,17 @@ public partial class InvestorAddressPage
 		
 	}
 
-	void callcontact4Tapped()
+	async void callcontact4Tapped()
 	{
-		// The mailto URI goes through Browser, which hands it to whichever app handles that
+		// The mailto URI goes through Launcher, which hands it to whichever app handles that
 		// scheme.
-		Browser.Default.OpenAsync(new Uri("mailto:investor@company.example"));
+		try
+		{
+			await Launcher.Default.OpenAsync(new Uri("mailto:investor@company.example"));
+		}
+		catch (Exception)
+		{
+		}
        
 	}
 
