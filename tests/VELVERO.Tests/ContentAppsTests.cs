@@ -27,13 +27,16 @@ public class ContentAppsTests
 
     static State State(Phone phone) => phone.Server.Services.GetRequiredService<State>();
 
-    static void BuyShowmaxWithSmega(Phone phone, string pin)
+    static void BuyShowmaxWithSmega(Phone phone, string pin, bool toAnotherNumber = true)
     {
         phone.Tap("showmaxb.png");
         phone.WaitFor("Showmax Mobile");
         phone.Tap("Showmax Mobile");
-        phone.Pick("Select where", 1);
-        phone.Type("Enter Phone Number", "72345678");
+        if (toAnotherNumber)
+        {
+            phone.Pick("Select where", 1);
+            phone.Type("Enter Phone Number", "72345678");
+        }
         phone.Tap("NEXT");
         phone.Tap("SMEGA");
         phone.Tap("CONFIRM AND PAY");
@@ -54,6 +57,18 @@ public class ContentAppsTests
         Assert.Contains(buy.VoucherCode, screen);
         Assert.Equal(("72345678", "Showmax Mobile"), (buy.SendTo, buy.Product.Name));
         Assert.Equal(before - 49, wallet.Balance);
+    }
+
+    [Fact]
+    public void WithNoRecipientPickedTheNextVoucherGoesToTheOwnNumber()
+    {
+        using var phone = Login();
+        BuyShowmaxWithSmega(phone, "1234");
+        phone.WaitFor("Showmax Voucher Code");
+        phone.Restart().WaitFor("showmaxb.png");
+        BuyShowmaxWithSmega(phone, "1234", toAnotherNumber: false);
+        phone.WaitFor("Showmax Voucher Code");
+        Assert.Equal("26771234567", State(phone).ShowmaxBuys.First().SendTo);
     }
 
     [Fact]

@@ -29,14 +29,14 @@ namespace VELVERO.Features.Apps.Showmax
         }
 
         /// <summary>
-        /// With no selection, sendVoucherTo keeps whatever value it already held. On HUAWEI devices
+        /// With no selection, sendVoucherTo is set to the subscriber's own number. On HUAWEI devices
         /// with an OS major version below 7, MainPage is replaced instead of pushed, so Back cannot
         /// return to this page.
         /// </summary>
         private async void Button_OnClicked(object sender, EventArgs e)
         {
-            // Check if the selected option is "CURRENT NUMBER"
-            if (getSelection == "CURRENT NUMBER")
+            // Check if the selected option is "CURRENT NUMBER" or nothing has been picked yet
+            if (getSelection == null || getSelection == "CURRENT NUMBER")
             {
                 // Set the voucher recipient to the current subscriber ID
                 Settings.sendVoucherTo = Settings.subscriberId;
