@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Microsoft.Maui.Controls;
@@ -93,10 +94,10 @@ public partial class VandalismPageStep1 : ContentPage
         //======GET THE BASE64======
 
         var mstream = await photo.OpenReadAsync();
-        // The buffer is sized from the stream length and filled by a single read, so the length
+        // The buffer is sized from the stream length and the read fills it whole, so the length
         // must be known and must fit in an int.
         byte[] bytes = new byte[mstream.Length];
-        await mstream.ReadAsync(bytes, 0, (int)mstream.Length);
+        await mstream.ReadExactlyAsync(bytes, 0, (int)mstream.Length);
 
         // The whole image is sent as base64 text, about four characters for every three bytes, so
         // a 3 MB photo becomes about 4 MB of form data.
@@ -126,7 +127,7 @@ public partial class VandalismPageStep1 : ContentPage
         //======GET THE BASE64======
         var mstream = await photo.OpenReadAsync();
         byte[] bytes = new byte[mstream.Length];
-        await mstream.ReadAsync(bytes, 0, (int)mstream.Length);
+        await mstream.ReadExactlyAsync(bytes, 0, (int)mstream.Length);
 
         base64 = System.Convert.ToBase64String(bytes);
 
@@ -147,17 +148,25 @@ public partial class VandalismPageStep1 : ContentPage
 
             UserDialogs.Instance.ShowLoading("Uploading…");
 
+            try
+            {
             using (var content = new MultipartFormDataContent())
             {
         
                 content.Add(new StringContent(base64), "imageUrl");
                 var result = _ = await client.PostAsync(Constants.UploadImage + "reportVandalism", content);
-                // The response is read and parsed whatever the status code is.
+                // The response is read whatever the status code is; it is parsed only on success.
                 var result1 = result.Content.ReadAsStringAsync().Result;
 
-                // HideLoading runs only if both awaits above succeed; an exception leaves the
-                // loading dialog open.
+                // HideLoading runs here once both awaits above succeed; an exception is handled
+                // below.
                 UserDialogs.Instance.HideLoading();
+
+                if (!result.IsSuccessStatusCode)
+                {
+                    await DisplayAlert("", "There was an error with your request, please try again", "ok");
+                    return;
+                }
 
                 var results = JsonConvert.DeserializeObject<Vandalism>(result1);
                 if (results != null)
@@ -172,6 +181,12 @@ public partial class VandalismPageStep1 : ContentPage
                     await ImageService.Instance.InvalidateCacheAsync(FFImageLoading.Cache.CacheType.All);
                 }
             }
+            }
+            catch (Exception)
+            {
+                UserDialogs.Instance.HideLoading();
+                await DisplayAlert("", "There was an error with your request, please try again", "ok");
+            }
         }
        
 
@@ -182,9 +197,10 @@ public partial class VandalismPageStep1 : ContentPage
     {
         var clientHandler = new HttpClientHandler();
 
-        // GetLastKnownLocationAsync can return null when there is no cached fix, and location is
-        // used below without a check.
+        // GetLastKnownLocationAsync can return null when there is no cached fix, so a fresh fix is
+        // requested then.
         Location location = await Geolocation.GetLastKnownLocationAsync();
+        location ??= await Geolocation.GetLocationAsync();
 
         // A single space marks that no image is attached; it is set after each successful submit,
         // and null covers the first submit.
@@ -204,12 +220,12 @@ public partial class VandalismPageStep1 : ContentPage
 
                     UserDialogs.Instance.ShowLoading("Saving…");
 
-                    // ToString uses the current culture, so a comma decimal separator changes how
-                    // the coordinates are formatted.
+                    // The coordinates are formatted with the invariant culture so the decimal
+                    // separator is always a dot.
                     var values = new Dictionary<string, string>
                     {
-                        { "longitude", location.Longitude.ToString() },
-                        { "latitude", location.Latitude.ToString() },
+                        { "longitude", location.Longitude.ToString(CultureInfo.InvariantCulture) },
+                        { "latitude", location.Latitude.ToString(CultureInfo.InvariantCulture) },
                         { "description", EnterDescription.Text },
                     };
 
@@ -219,6 +235,16 @@ public partial class VandalismPageStep1 : ContentPage
                     var result1 = await result.Content.ReadAsStringAsync();
 
                     UserDialogs.Instance.HideLoading();
+
+                    if (!result.IsSuccessStatusCode)
+                    {
+                        vandalismImageUrl = null;
+                        await Application.Current.MainPage.DisplayAlert(
+                            "",
+                            "There was an error with your request, please try again",
+                            "ok");
+                        return;
+                    }
 
                     await Application.Current.MainPage.DisplayAlert("Success",
                         "You have successfully submitted a vandalism incident report. Thank you!", "ok");
@@ -255,8 +281,8 @@ public partial class VandalismPageStep1 : ContentPage
                     var values = new Dictionary<string, string>
                     {
                         { "id", id },
-                        { "longitude", location.Longitude.ToString() },
-                        { "latitude", location.Latitude.ToString() },
+                        { "longitude", location.Longitude.ToString(CultureInfo.InvariantCulture) },
+                        { "latitude", location.Latitude.ToString(CultureInfo.InvariantCulture) },
                         { "description", EnterDescription.Text },
                         { "imageUrl", vandalismImageUrl }
 
@@ -268,6 +294,15 @@ public partial class VandalismPageStep1 : ContentPage
                     var result1 = await result.Content.ReadAsStringAsync();
 
                     UserDialogs.Instance.HideLoading();
+
+                    if (!result.IsSuccessStatusCode)
+                    {
+                        await Application.Current.MainPage.DisplayAlert(
+                            "",
+                            "There was an error with your request, please try again",
+                            "ok");
+                        return;
+                    }
 
                     await Application.Current.MainPage.DisplayAlert("Success",
                         "You have successfully submitted a vandalism incident report. Thank you!", "ok");
