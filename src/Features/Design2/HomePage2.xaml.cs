@@ -34,7 +34,7 @@ public partial class HomePage2 : FlyoutPage
             Browser.Default.OpenAsync(new Uri("https://onlineapp.example/index.php/973947?lang=en"));
             MasterPage.ListView.SelectedItem = null;
         }
-        if (item.Title == "Logout")
+        else if (item.Title == "Logout")
         {
             // Replacing the root page drops the whole flyout and its navigation stack, so no
             // signed-in page stays reachable by going back.
