@@ -401,14 +401,18 @@ public partial class HomePage2Detail : ContentPage
 
     private void PullToRefresh_OnRefreshing(object sender, EventArgs e)
     {
-        vm.GetBalances();
+        vm?.GetBalances();
     }
     
     /// <summary>
-    /// Each call adds another subscription of the same handler, and StopListening removes one.
-    /// Unequal calls leave duplicates, and each duplicate shows the alert again.
+    /// Each call removes any earlier subscription of the same handler before adding it, so at most
+    /// one is active, and StopListening removes it.
     /// </summary>
-    public void StartListening() => Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+    public void StartListening()
+    {
+        Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
+        Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
+    }
     public void StopListening() => Connectivity.ConnectivityChanged -= Connectivity_ConnectivityChanged;
 
     void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
@@ -598,9 +602,10 @@ public partial class HomePage2Detail : ContentPage
         buyButton.Source = "buyclicked.png";
         string manufacturer = DeviceInfo.Manufacturer;
         var version = DeviceInfo.Version;
-        // The balance is written to Settings before BuyPage is created. This reads vm, which is
-        // null when the page was built offline.
-        Settings.CoreBalanceAmount = vm.TotalBalanceAmount.ToString();
+        // The balance is written to Settings before BuyPage is created. This reads vm, so it is
+        // skipped when the page was built offline and vm is null.
+        if (vm != null)
+            Settings.CoreBalanceAmount = vm.TotalBalanceAmount.ToString();
 
         if (manufacturer == "HUAWEI")
         {
