@@ -35,6 +35,7 @@ public class BalancesViewModel : INotifyPropertyChanged
     private async void GetBalances()
     {
         var result = await _apiServices.GetBalancesTask();
+        if (result == null) return;
 
         foreach (var b in result)
         {
