@@ -82,12 +82,12 @@ namespace VELVERO.Features.KYC.Commands
                     string pattern2 = @"^\(?([0-9]{4})\)?[2]?([0-9]{4})$";
                     Regex regex1 = new Regex(pattern1);
                     Regex regex2 = new Regex(pattern2);                        
-                    if (viewModel.Gender == "Male" && regex1.IsMatch(viewModel.Omang) == false)
+                    if (viewModel.Gender == "Male" && regex1.IsMatch(viewModel.Omang ?? String.Empty) == false)
                     {
                         UserDialogs.Instance.Alert("Incorrect Omang Number!", "Error", "Ok");
                         return false;
                     }                    
-                    if (viewModel.Gender == "Female" && regex2.IsMatch(viewModel.Omang) == false)
+                    if (viewModel.Gender == "Female" && regex2.IsMatch(viewModel.Omang ?? String.Empty) == false)
                     {
                         UserDialogs.Instance.Alert("Incorrect Omang Number!", "Error", "Ok");
                         return false;
