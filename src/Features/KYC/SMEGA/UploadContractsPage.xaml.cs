@@ -54,10 +54,9 @@ public partial class UploadContractPage : ContentPage
         
         Stream stream = await photo.OpenReadAsync();
         // Sized from the stream's reported length, so the whole photo is assumed to fit in one
-        // buffer under int.MaxValue bytes; a single ReadAsync may return fewer bytes than
-        // requested, and any unread tail stays zero.
+        // buffer under int.MaxValue bytes; the read waits until the buffer is full.
         byte[] arrImage = new byte[stream.Length];
-        await stream.ReadAsync(arrImage, 0, (int)stream.Length);
+        await stream.ReadExactlyAsync(arrImage, 0, (int)stream.Length);
         string base64 = System.Convert.ToBase64String(arrImage);
         UploadFileToService(base64);
     }
@@ -84,10 +83,20 @@ public partial class UploadContractPage : ContentPage
                 {
                     { new StringContent(base64), "ImageData" }
                 };
-                // The loading dialog is hidden only after PostAsync returns; if the request
-                // throws, the exception escapes this async void method and the dialog stays open.
+                // The loading dialog is hidden once PostAsync returns or throws; a failed request
+                // shows an error and ends the upload.
                 UserDialogs.Instance.ShowLoading("Uploading...");
-                var upoadImageResult = await client.PostAsync(Constants.ApiAddress + "uploadContract", requestContent);
+                HttpResponseMessage upoadImageResult;
+                try
+                {
+                    upoadImageResult = await client.PostAsync(Constants.ApiAddress + "uploadContract", requestContent);
+                }
+                catch (Exception)
+                {
+                    UserDialogs.Instance.HideLoading();
+                    UserDialogs.Instance.Alert("Upload failed. Please check your connection and try again.", "Error", "Ok");
+                    return;
+                }
                 UserDialogs.Instance.HideLoading();
                 // The body is read whatever the HTTP status, so an error response reaches the JSON
                 // parse below and is shown to the user as raw text.
