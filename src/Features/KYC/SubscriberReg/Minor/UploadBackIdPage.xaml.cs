@@ -54,7 +54,7 @@ public partial class UploadBackIdPage
             {
                 var stream = await photo.OpenReadAsync();
                 byte[] bytes = new byte[stream.Length];
-                await stream.ReadAsync(bytes, 0, (int)stream.Length);
+                await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
                 // The whole image is sent as one base64 text field named "ImageData", so the
                 // request grows by about a third over the file size; a 3 MB photo becomes about 4
                 // MB of text.
@@ -77,7 +77,7 @@ public partial class UploadBackIdPage
             {
                 var stream = await photo.OpenReadAsync();
                 byte[] bytes = new byte[stream.Length];
-                await stream.ReadAsync(bytes, 0, (int)stream.Length);
+                await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
                 string base64 = Convert.ToBase64String(bytes);
                 UploadFileToService(base64);
             }
@@ -109,12 +109,23 @@ public partial class UploadBackIdPage
                 {new StringContent(base64), "ImageData"},
             };
             UserDialogs.Instance.ShowLoading("Uploading...");
-            var request = await client.PostAsync(Constants.ApiAddress + "uploadOmang", multiForm);
+            string val;
+            try
+            {
+                var request = await client.PostAsync(Constants.ApiAddress + "uploadOmang", multiForm);
+                val = await request.Content.ReadAsStringAsync();
+            }
+            catch (Exception requestException)
+            {
+                Console.WriteLine(requestException);
+                UserDialogs.Instance.HideLoading();
+                UserDialogs.Instance.Alert("Image was not uploaded, Please try again", "Error",
+                    "Ok");
+                return;
+            }
 
-            // The loading dialog is hidden only when PostAsync returns; if the request throws,
-            // nothing here hides it.
+            // The loading dialog is hidden once the response is read or the request fails.
             UserDialogs.Instance.HideLoading();
-            var val = request.Content.ReadAsStringAsync().Result;
             try
             {
                 // A null result counts as a failed upload, while malformed JSON goes to the catch
