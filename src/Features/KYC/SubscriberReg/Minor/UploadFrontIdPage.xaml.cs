@@ -48,10 +48,9 @@ namespace VELVERO.Features.KYC.SubscriberReg.Minor
             if (photo == null) return;
 
             var filePath = await photo.OpenReadAsync();
-            // The whole stream is buffered in memory; a single ReadAsync may return fewer bytes
-            // than requested, leaving the remainder zero.
+            // The whole stream is buffered in memory; the read waits until the buffer is full.
             byte[] bytes = new byte[filePath.Length];
-            await filePath.ReadAsync(bytes, 0, (int)filePath.Length);
+            await filePath.ReadExactlyAsync(bytes, 0, (int)filePath.Length);
             string base64 = System.Convert.ToBase64String(bytes);
             UploadFileToService(base64);
         }
@@ -67,7 +66,7 @@ namespace VELVERO.Features.KYC.SubscriberReg.Minor
 
             var filePath = await photo.OpenReadAsync();
             byte[] bytes = new byte[filePath.Length];
-            await filePath.ReadAsync(bytes, 0, (int)filePath.Length);
+            await filePath.ReadExactlyAsync(bytes, 0, (int)filePath.Length);
             string base64 = System.Convert.ToBase64String(bytes);
             UploadFileToService(base64);
         }
@@ -98,14 +97,24 @@ namespace VELVERO.Features.KYC.SubscriberReg.Minor
                     {new StringContent(base64), "ImageData"},
                 };
 
-                // If PostAsync throws, HideLoading below is never reached and the loading overlay
-                // stays up.
+                // If the request fails, the loading overlay is hidden and the upload is reported as
+                // failed.
                 Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Uploading...");
-                HttpResponseMessage response = await client.PostAsync(Constants.ApiAddress + $"uploadOmang", content);
+                string FileResult;
+                try
+                {
+                    HttpResponseMessage response = await client.PostAsync(Constants.ApiAddress + $"uploadOmang", content);
+                    // The body is read whatever the status code; a non-JSON error body is caught below
+                    // and reported as a failed upload.
+                    FileResult = await response.Content.ReadAsStringAsync();
+                }
+                catch (Exception)
+                {
+                    Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                    Acr.UserDialogs.UserDialogs.Instance.Alert("Image was not uploaded, please try again", "Error", "Ok");
+                    return;
+                }
                 Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-                // The body is read whatever the status code; a non-JSON error body is caught below
-                // and reported as a failed upload.
-                string FileResult = response.Content.ReadAsStringAsync().Result;
                 try
                 {
                     KYCSubscriber kycSubscriber =
