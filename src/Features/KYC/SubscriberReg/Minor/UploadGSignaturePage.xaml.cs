@@ -74,12 +74,12 @@ public partial class UploadGSignaturePage : ContentPage
             {
                 {new StringContent(base64), "ImageData"}
             };
-            Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Uploading...");
-            var result = await client.PostAsync(Constants.ApiAddress + "uploadSignature", content);
-            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
-            string resultContent = result.Content.ReadAsStringAsync().Result;
             try
             {
+                Acr.UserDialogs.UserDialogs.Instance.ShowLoading("Uploading...");
+                var result = await client.PostAsync(Constants.ApiAddress + "uploadSignature", content);
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                string resultContent = await result.Content.ReadAsStringAsync();
                 var responseUpload = JsonConvert.DeserializeObject<KYCSubscriber>(resultContent);
                 // Any non-null deserialized body counts as success. Unparsable JSON throws and
                 // lands in the catch below.
@@ -130,6 +130,7 @@ public partial class UploadGSignaturePage : ContentPage
             }
             catch (Exception ex)
             {
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
                 Acr.UserDialogs.UserDialogs.Instance.Alert("Signature was not submitted, please try again", "Error", "Ok");
                 Console.WriteLine(ex);
             }
