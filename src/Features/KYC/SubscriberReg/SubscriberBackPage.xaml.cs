@@ -51,7 +51,7 @@ public partial class SubscriberBackPage : ContentPage
         // The whole photo is buffered in memory and sent as one base64 string, so the memory used
         // grows with the image size; the length is cast to int for the read.
         var bytes = new byte[stream.Length];
-        await stream.ReadAsync(bytes, 0, (int)stream.Length);
+        await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
         string base64 = Convert.ToBase64String(bytes);
         UploadFileToService(base64);
     }
@@ -72,7 +72,7 @@ public partial class SubscriberBackPage : ContentPage
 
         var stream = await photo.OpenReadAsync();
         var bytes = new byte[stream.Length];
-        await stream.ReadAsync(bytes, 0, (int)stream.Length);
+        await stream.ReadExactlyAsync(bytes, 0, (int)stream.Length);
         string base64 = Convert.ToBase64String(bytes);
         UploadFileToService(base64);
     }
@@ -100,7 +100,18 @@ public partial class SubscriberBackPage : ContentPage
             };
 
             UserDialogs.Instance.ShowLoading("Uploading...");
-            var response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", Content);
+            HttpResponseMessage response;
+            try
+            {
+                response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", Content);
+            }
+            catch (Exception ex)
+            {
+                UserDialogs.Instance.HideLoading();
+                Console.WriteLine(ex);
+                UserDialogs.Instance.Alert("Image was not uploaded, Please try again", "Error", "Ok");
+                return;
+            }
             UserDialogs.Instance.HideLoading();
             // The response body is parsed whatever the status code; a body that does not
             // deserialize lands in the catch and shows the retry alert.
