@@ -104,7 +104,17 @@ public partial class Subscriberform2Page : ContentPage
             {new StringContent(base64), "ImageData"}
         };
         UserDialogs.Instance.ShowLoading("Uploading...");
-        var result = await client.PostAsync(Constants.ApiAddress+"uploadOmang", formContent);
+        HttpResponseMessage result;
+        try
+        {
+            result = await client.PostAsync(Constants.ApiAddress+"uploadOmang", formContent);
+        }
+        catch (Exception)
+        {
+            UserDialogs.Instance.HideLoading();
+            UserDialogs.Instance.Alert("Image was not uploaded, please try again", "Error", "Ok");
+            return;
+        }
         UserDialogs.Instance.HideLoading();
         var data="";
         // Blocks on the response body; a non-success status is not checked, so only the JSON parse
