@@ -67,18 +67,18 @@ public partial class Subscriberform3Page
         {
           {new StringContent(base64), "ImageData"}
         };
+        try
+        {
         UserDialogs.UserDialogs.Instance.ShowLoading("Uploading...");
         var r = await client.PostAsync(Constants.ApiAddress + "uploadSignature", multiContent);
         UserDialogs.UserDialogs.Instance.HideLoading();
-        var result = r.Content.ReadAsStringAsync().Result;
-        try
-        {
+        var result = await r.Content.ReadAsStringAsync();
           
         
-        // Success is judged only by the body deserializing to a non-null KYCSubscriber. The four
+        // Success is judged by a success status code and the body deserializing to a non-null KYCSubscriber. The four
         // branches below cover each "true"/"false" pair of the two flags. Any other flag value
         // leads to no navigation.
-        if (JsonConvert.DeserializeObject<Models.KYCSubscriber>(result) != null)
+        if (r.IsSuccessStatusCode && JsonConvert.DeserializeObject<Models.KYCSubscriber>(result) != null)
         {
 
             if (Settings.IsSmegaKyCRequest ==  "true" && Settings.isSubMinor == "false")
@@ -196,6 +196,7 @@ public partial class Subscriberform3Page
         }
         catch (Exception exception)
         {
+            UserDialogs.UserDialogs.Instance.HideLoading();
             UserDialogs.UserDialogs.Instance.Alert("Signature was not submitted, please try again", "Error", "Ok");
             Console.WriteLine(exception);
         }
