@@ -108,9 +108,8 @@ public class LoginTests
     {
         using var phone = AtLogin();
         phone.Type("Subscriber Number", "71234");
-        phone.Type("Subscriber Number", ""); // Proceed stays enabled when the text is cleared
-        phone.Tap("Proceed");
-        phone.WaitFor("Enter a valid subscriber number");
+        phone.Type("Subscriber Number", "");
+        Assert.Contains("button \"Proceed\" (disabled)", phone.Screen());
     }
 
     [Fact]

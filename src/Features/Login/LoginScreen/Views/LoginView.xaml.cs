@@ -63,7 +63,7 @@ public partial class LoginView : ContentView
             helperText.Text = "Incorrect number";
                
 
-            if (oldText.Length >= 5)
+            if (oldText.Length >= 5 && !string.IsNullOrEmpty(e.NewTextValue))
             {
                 ProccedBtn.IsEnabled = true;
             }
