@@ -40,7 +40,11 @@ public partial class PayWithSmega : ContentPage
         var smegaNumber = SmegaNumber.Text;
         var smegaPin = SmegaPin.Text;
         SmegaPay smegaPay = new SmegaPay { paymentRequestId= PID,smegaNumber = smegaNumber, smegaPin = smegaPin };
-        string response = await _apiServices.PayWithSmegaTask(smegaPay);
+        var button = (VisualElement)sender;
+        button.IsEnabled = false;
+        string response;
+        try { response = await _apiServices.PayWithSmegaTask(smegaPay); }
+        finally { button.IsEnabled = true; }
 
         // The backend answers with the literal strings "false" or "true"; any other value,
         // including an empty reply, falls through to the service-error alert below.
