@@ -38,13 +38,13 @@ public partial class StartPaymentPage : ContentPage
             if (!string.IsNullOrEmpty(EnterOwnAmountPayment.Text))
             {
                 // Parses the last text seen by the amount handler with the invariant culture, so
-                // "5.50" reads as 5.5 whatever the device locale; a comma decimal or any
-                // non-numeric text throws here.
-                if (double.Parse(enterdAmount, CultureInfo.InvariantCulture) >= 5)
+                // "5.50" reads as 5.5 whatever the device locale; text that does not parse counts
+                // as below the minimum.
+                if (double.TryParse(enterdAmount, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var amount) && amount >= 5)
                 {
-                    // Untick still enables the button when the amount is at least 5, so the terms
-                    // tick alone does not gate payment on this path.
-                    payBtn.IsEnabled = true;
+                    // Untick keeps the button disabled even when the amount is at least 5, so
+                    // payment stays gated by the terms tick on this path.
+                    payBtn.IsEnabled = false;
                 }
                 else
                 {
@@ -60,7 +60,7 @@ public partial class StartPaymentPage : ContentPage
             agreementImage.Source = "Selected.png";
             if (!string.IsNullOrEmpty(EnterOwnAmountPayment.Text))
             {
-                if (double.Parse(enterdAmount, CultureInfo.InvariantCulture) >= 5)
+                if (double.TryParse(enterdAmount, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var amount) && amount >= 5)
                 {
                     payBtn.IsEnabled = true;
                 }
@@ -171,19 +171,18 @@ public partial class StartPaymentPage : ContentPage
 
             if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
             {
-                if (double.Parse(e.OldTextValue, CultureInfo.InvariantCulture) >= 5)
+                if (double.TryParse(e.OldTextValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var oldAmount) && oldAmount >= 5)
                 {
                     payBtn.IsEnabled = true;
                 }
                 else
                 {
-                    Application.Current.MainPage.DisplayAlert("", "Enter a minimum of 5 pula", "ok");
                     payBtn.IsEnabled = false;
                 }
             }
             if (!string.IsNullOrEmpty(e.NewTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
             {
-                if (double.Parse(e.NewTextValue, CultureInfo.InvariantCulture) >= 5)
+                if (double.TryParse(e.NewTextValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var newAmount) && newAmount >= 5)
                 {
                     payBtn.IsEnabled = true;
                 }
