@@ -71,6 +71,18 @@ public class ShopTests
     }
 
     [Fact]
+    public void ABillRefusedForAWalletPaymentStaysOnThePaymentPage()
+    {
+        using var phone = LogIn();
+        phone.Tap("paybills.png");
+        phone.Type("Amount", "100");
+        phone.Pick("Select Payment Method", 1);
+        phone.Tap("NotSelected.png");
+        Assert.Contains("Failed to make payment", phone.Tap("Make Payment"));
+        Assert.Equal("StartPaymentPage", phone.Page.GetType().Name);
+    }
+
+    [Fact]
     public void AirtimeRechargeAsksForAPaymentMethodThenShowsTheCardPage()
     {
         using var phone = LogIn();

@@ -79,6 +79,10 @@ public class PayBillViewModel : INotifyPropertyChanged
     public async void GetBill()
     {
         var task = await _apiServices.GetBillAltTask();
+        if (task == null)
+        {
+            return;
+        }
         BillSummary = task;
         balance = BillSummary.balance;
         pastDue30 = BillSummary.pastDue30;
@@ -156,6 +160,12 @@ public class PayBillViewModel : INotifyPropertyChanged
         }
         else
         {
+            if (!task.success)
+            {
+                await App.Current.MainPage.DisplayAlert("Error",
+                    "Failed to make payment", "ok");
+                return;
+            }
             String brand = DeviceInfo.Manufacturer;
             Version ver = DeviceInfo.Version;
             // Only a manufacturer string of exactly "HUAWEI" with a major OS version below 7 takes
