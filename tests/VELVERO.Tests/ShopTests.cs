@@ -167,6 +167,7 @@ public class ShopTests
         phone.Tap("Recharge");
         phone.Type("6", "40");
         phone.Type("7", "04123456789");
+        phone.Tap("NotSelected.png");
         phone.Pick("Select Payment Method", 0);
         Assert.Contains("Confirm: T. Seretse", phone.Tap("Make Payment"));
         Assert.NotEmpty(Url(phone.Answer("Proceed")));

@@ -54,12 +54,11 @@ public partial class CreditVendPage : ContentPage
             agreementImage.Source = "NotSelected.png";
             if (EnterOwnAmountPayment.Text != null)
             {
-                // The amount is re-checked on every toggle, so the button state follows the
-                // amount, not the tick. Unticking leaves the button enabled when the amount is
-                // valid.
+                // The amount is re-checked on every toggle. Unticking disables the button even
+                // when the amount is valid.
                 if (Double.TryParse(enteredAmount, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var amount) && amount >= 5)
                 {
-                    payBtn.IsEnabled = true;
+                    payBtn.IsEnabled = false;
                 }
                 else
                 {
@@ -97,7 +96,7 @@ public partial class CreditVendPage : ContentPage
         // instead of 5.5. Amounts below 5 pula or unparseable text disable the button.
         if (Double.TryParse(enteredAmount, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var amount) && amount >= 5)
         {
-            payBtn.IsEnabled = true;
+            payBtn.IsEnabled = agreementImage.Source.ToString() != "File: NotSelected.png";
         }
         else
         {
