@@ -98,6 +98,32 @@ public class ShopTests
     }
 
     [Fact]
+    public void ANumberTypedThenSwitchedOffIsNotTheOneRecharged()
+    {
+        using var phone = LogIn();
+        phone.Tap("recharge_main.png");
+        phone.Toggle("switch");
+        phone.Type("Enter Rechange Number", "72345678");
+        phone.Toggle("switch");
+        phone.Pick("Select Payment Method", 0);
+        phone.Type("airtime", "50");
+        phone.Tap("NotSelected.png");
+        phone.Tap("Recharge");
+        Assert.Equal("26771234567", State(phone).Payments.Values.Single().Target);
+    }
+
+    [Fact]
+    public void ALoneDecimalPointIsNoAmount()
+    {
+        using var phone = LogIn();
+        phone.Tap("recharge_main.png");
+        phone.Tap("NotSelected.png");
+        var screen = phone.Type("airtime", ".");
+        Assert.DoesNotContain("[crash]", screen);
+        Assert.Contains("button \"Recharge\" (disabled)", screen);
+    }
+
+    [Fact]
     public void RechargeAmountUnderFiveIsRefused()
     {
         using var phone = LogIn();

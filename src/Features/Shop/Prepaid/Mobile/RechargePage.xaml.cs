@@ -44,7 +44,7 @@ public partial class RechargePage
         var quicky = new QuickRecharge()
         {
             amount = EnterOwnAmountRecharge.Text,
-            rechargeNumber = RechargeNumberTextBox.Text,
+            rechargeNumber = RechargeNumberTextBox.IsVisible ? RechargeNumberTextBox.Text : null,
             paymentType = selectPaymentMethod.SelectedItem.ToString()
         };
 
@@ -196,14 +196,16 @@ public partial class RechargePage
         // non-empty, the second block decides the final button state.
         if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && SourceString == "File: Selected.png")
         {
-            double inputAmount = Double.Parse(e.OldTextValue, System.Globalization.CultureInfo.InvariantCulture);
-            if (inputAmount >= 5)
+            if (!Double.TryParse(e.OldTextValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double inputAmount))
+            {
+                nonVoucherAirtimeBtn.IsEnabled = false;
+            }
+            else if (inputAmount >= 5)
             {
                 nonVoucherAirtimeBtn.IsEnabled = true;
             }
             else
             {
-                Application.Current.MainPage.DisplayAlert("", "Enter a minimum of 5 pula", "ok");
                 nonVoucherAirtimeBtn.IsEnabled = false;
             }
         }
@@ -212,8 +214,11 @@ public partial class RechargePage
         {
             // Parsing uses the invariant culture, so "5.50" means five and a half pula whatever
             // the device locale.
-            double inputAmount = Double.Parse(e.NewTextValue, System.Globalization.CultureInfo.InvariantCulture);
-            if (inputAmount >= 5)
+            if (!Double.TryParse(e.NewTextValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double inputAmount))
+            {
+                nonVoucherAirtimeBtn.IsEnabled = false;
+            }
+            else if (inputAmount >= 5)
             {
                 nonVoucherAirtimeBtn.IsEnabled = true;
             }
@@ -268,10 +273,9 @@ public partial class RechargePage
             agreementImage.Source = "NotSelected.png";
             if (!string.IsNullOrEmpty(EnterOwnAmountRecharge.Text) && !string.IsNullOrEmpty(enterdAmount))
             {
-                double checkCounter = Double.Parse(enterdAmount, System.Globalization.CultureInfo.InvariantCulture);
-                if (checkCounter >= 5)
+                if (Double.TryParse(enterdAmount, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double checkCounter) && checkCounter >= 5)
                 {
-                    nonVoucherAirtimeBtn.IsEnabled = true;
+                    nonVoucherAirtimeBtn.IsEnabled = false;
                 }
                 else
                 {
@@ -285,8 +289,7 @@ public partial class RechargePage
             agreementImage.Source = "Selected.png";
             if (!string.IsNullOrEmpty(EnterOwnAmountRecharge.Text) && !string.IsNullOrEmpty(enterdAmount))
             {
-                double checkCounter = Double.Parse(enterdAmount, System.Globalization.CultureInfo.InvariantCulture);
-                if (checkCounter >= 5)
+                if (Double.TryParse(enterdAmount, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double checkCounter) && checkCounter >= 5)
                 {
                     nonVoucherAirtimeBtn.IsEnabled = true;
                 }
