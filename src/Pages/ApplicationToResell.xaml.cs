@@ -46,14 +46,14 @@ public partial class ApplicationToResell : ContentPage
             {
                 await Navigation.PopToRootAsync();
             }
-            else
+            else if (resellerKycData.ErrorMessage == null)
             {
                 // Parse data and fill the form
                 var firstName = resellerKycData.firstName;
                 var lastName = resellerKycData.lastName;
-                var address = resellerKycData.addresses.FirstOrDefault().addressType;
-                var cityTown = resellerKycData.addresses.FirstOrDefault().cityTown;
-                var plotWardBox = resellerKycData.addresses.FirstOrDefault().plotWardBox;
+                var address = resellerKycData.addresses?.FirstOrDefault()?.addressType;
+                var cityTown = resellerKycData.addresses?.FirstOrDefault()?.cityTown;
+                var plotWardBox = resellerKycData.addresses?.FirstOrDefault()?.plotWardBox;
                 fullname.Text = $"{firstName} {lastName}";
                 sex.Text = resellerKycData.sex;
                 dob.Date = resellerKycData.dateOfBirth;                
@@ -82,9 +82,9 @@ public partial class ApplicationToResell : ContentPage
                 firstName = firstName,
                 lastName = lastName,
                 sex = sex.Text,
-                addressType = this.resellerKycData.addresses.FirstOrDefault().addressType,
-                cityTown = this.resellerKycData.addresses.FirstOrDefault().cityTown,
-                plotWardBox = this.resellerKycData.addresses.FirstOrDefault().plotWardBox,
+                addressType = this.resellerKycData.addresses?.FirstOrDefault()?.addressType,
+                cityTown = this.resellerKycData.addresses?.FirstOrDefault()?.cityTown,
+                plotWardBox = this.resellerKycData.addresses?.FirstOrDefault()?.plotWardBox,
                 dateOfBirth = this.resellerKycData.dateOfBirth,
                 idDocumentNumber = this.resellerKycData?.subscriberDocuments.FirstOrDefault().documentNumber.ToString(),
                 idDocumentType = this.resellerKycData?.subscriberDocuments.FirstOrDefault().documentType.ToString(),
