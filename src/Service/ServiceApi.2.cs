@@ -40,6 +40,7 @@ namespace VELVERO.Service
 
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
             }
 
             
@@ -75,6 +76,7 @@ namespace VELVERO.Service
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 // Placeholder result: id 0 and an empty subscriberNumber mark a failed
                 // verification.
                 var kkk = new VerifyKYCResponse()
@@ -182,6 +184,7 @@ namespace VELVERO.Service
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 accountType = "";
 
 
@@ -392,6 +395,7 @@ namespace VELVERO.Service
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 // The alert is awaited before returning, so the caller resumes only after the user
                 // dismisses it.
                 await Application.Current.MainPage.DisplayAlert("", "There was an error with your request, please try again", "ok");
@@ -462,6 +466,7 @@ namespace VELVERO.Service
             }
             catch (Exception ex)
             {
+                UserDialogs.Instance.HideLoading();
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                 // Same placeholder as the inner catch, so callers cannot tell a network error from
                 // a bad reply by the result alone.
