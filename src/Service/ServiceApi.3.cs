@@ -123,8 +123,8 @@ namespace VELVERO.Service
 
 					UserDialogs.Instance.ShowLoading("Loading…");
 
-					// GetStringAsync throws on a non-success status. Reading Result then raises an
-					// AggregateException, which the outer catch turns into an alert and "false".
+					// GetStringAsync throws on a non-success status. Awaiting it then raises the
+					// error, which the outer catch turns into an alert and "false".
 					Task<string> stringTaskk = client.GetStringAsync(Constants.ApiAddress + "cancelSmega");
 
 					UserDialogs.Instance.HideLoading();
@@ -132,8 +132,8 @@ namespace VELVERO.Service
 
 
 
-					// Result blocks the calling thread until the request completes.
-					string openIdMsisdnResponse = stringTaskk.Result;
+					// Awaiting frees the calling thread until the request completes.
+					string openIdMsisdnResponse = await stringTaskk;
 
 					try
 
@@ -163,7 +163,7 @@ namespace VELVERO.Service
 
 
 
-				// Hidden again here because an exception from Result or the parse can bypass
+				// Hidden again here because an exception from the request or the parse can bypass
 				// nothing shown, but this keeps the overlay closed on every failure path.
 				UserDialogs.Instance.HideLoading();
 
@@ -550,6 +550,7 @@ namespace VELVERO.Service
 
 
 
+				UserDialogs.Instance.HideLoading();
 				await Application.Current.MainPage.DisplayAlert("", "There was an error with your request, please try again", ("ok"));
 
 				return new AddOfferResult { externalAgreement = null, effectiveDate = null, wasAdded = false };
@@ -667,7 +668,7 @@ namespace VELVERO.Service
 
 
 
-					string openIdMsisdnResponse = stringTaskk.Result;
+					string openIdMsisdnResponse = await stringTaskk;
 
 					try
 
@@ -736,7 +737,7 @@ namespace VELVERO.Service
 
 
 
-					string openIdMsisdnResponse = stringTaskk.Result;
+					string openIdMsisdnResponse = await stringTaskk;
 
 					try
 
@@ -807,8 +808,8 @@ namespace VELVERO.Service
 					HttpResponseMessage result = await client.PostAsync(Constants.ApiAddress + "payBill", content);
 
 					string ch = await result.Content.ReadAsStringAsync();
-					// Hidden only after the body is read. If the read throws, the overlay stays
-					// up, because the catch does not hide it.
+					// Hidden only after the body is read. If the read throws, the catch hides
+					// the overlay.
 					UserDialogs.Instance.HideLoading();
 
 
@@ -829,6 +830,7 @@ namespace VELVERO.Service
 
 
 
+				UserDialogs.Instance.HideLoading();
 				await Application.Current.MainPage.DisplayAlert("", "There was an error with your request, please try again", ("ok"));
 
 			}
@@ -888,6 +890,7 @@ namespace VELVERO.Service
 
 
 
+				UserDialogs.Instance.HideLoading();
 				await Application.Current.MainPage.DisplayAlert("", "There was an error with your request, please try again", ("ok"));
 
 			}
@@ -971,6 +974,7 @@ namespace VELVERO.Service
 
 
 
+				UserDialogs.Instance.HideLoading();
 				await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", ("ok"));
 
 				return new NoChallengeCard { url = null };
