@@ -34,10 +34,9 @@ namespace VELVERO.Service
                     // it, so the loading dialog closes before the server answers.
                     Task<string> response = client.GetStringAsync(Constants.ApiAddress + "cancelSmegaRegistration/" + VELVERO.Helpers.Settings.kycSubscriberNumber);
                     UserDialogs.Instance.HideLoading();
-                    // Reading Result blocks the calling thread until the request finishes. Request
-                    // errors come out of this line wrapped in an AggregateException and are caught
-                    // by the outer handler.
-                    string contents = response.Result;
+                    // Awaiting the request frees the calling thread until it finishes. Request
+                    // errors come out of this line and are caught by the outer handler.
+                    string contents = await response;
                     try
                     {
 
@@ -75,7 +74,7 @@ namespace VELVERO.Service
                     UserDialogs.Instance.ShowLoading("Checking user type");
                     Task<string> response = client.GetStringAsync(Constants.ApiAddress + "checkIfAgent");
                     UserDialogs.Instance.HideLoading();
-                    string contents = response.Result;
+                    string contents = await response;
                     return contents;
                 }
             }
@@ -103,7 +102,7 @@ namespace VELVERO.Service
                     UserDialogs.Instance.ShowLoading("Checking user type");
                     Task<string> response = client.GetStringAsync(Constants.ApiAddress + "checkKycExistence/" + VELVERO.Helpers.Settings.kycSubscriberNumber);
                     UserDialogs.Instance.HideLoading();
-                    string contents = response.Result;
+                    string contents = await response;
                     return contents;
                 }
             }
@@ -128,7 +127,7 @@ namespace VELVERO.Service
                     UserDialogs.Instance.ShowLoading("Checking user type");
                     Task<string> response = client.GetStringAsync(Constants.ApiAddress + "checkSmegaSelfRegistration/" + VELVERO.Helpers.Settings.kycSubscriberNumber);
                     UserDialogs.Instance.HideLoading();
-                    string contents = response.Result;
+                    string contents = await response;
                     return contents;
                 }
             }
@@ -152,7 +151,7 @@ namespace VELVERO.Service
                     client.DefaultRequestHeaders.Add("sessionId", VELVERO.Helpers.Settings.sessionId);
                     Task<string> response = client.GetStringAsync(Constants.ApiAddress + "checkIfCellphone");
                     UserDialogs.Instance.HideLoading();
-                    string contents = response.Result;
+                    string contents = await response;
                     return contents;
                 }
             }
