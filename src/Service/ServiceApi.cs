@@ -579,7 +579,7 @@ public partial class ServiceApi
                 var response =
                     await client.PostAsync(Constants.ApiAddress + "signup", content);
                 // The dialog is hidden before reading the body, so a slow or failing read runs
-                // without it; an exception before this line leaves it showing.
+                // without it; an exception before this line reaches the outer catch, which hides it.
                 UserDialogs.Instance.HideLoading();
                 var responseString = await response.Content.ReadAsStringAsync();
                 
@@ -607,8 +607,9 @@ public partial class ServiceApi
         }
         catch (Exception e)
         {
-            // The outer catch does not hide the loading dialog, so a failed request leaves
+            // The outer catch hides the loading dialog so a failed request does not leave
             // "Signing in…" on screen.
+            UserDialogs.Instance.HideLoading();
             return new Challenge()
             {
                 otpId = 0,
@@ -629,8 +630,7 @@ public partial class ServiceApi
 
             using (var client = new HttpClient(httpClientHandler))
             {
-                // An exception from the post leaves this dialog open, since the empty catch does
-                // not hide it.
+                // An exception from the post is caught below, which hides this dialog.
                 UserDialogs.Instance.ShowLoading("Resending…");
 
                 var content = new FormUrlEncodedContent(new Dictionary<string, string>
@@ -652,6 +652,8 @@ public partial class ServiceApi
         }
         catch (Exception e)
         {
+            Console.WriteLine(e);
+            UserDialogs.Instance.HideLoading();
         }
     }
     
