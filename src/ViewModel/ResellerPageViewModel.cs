@@ -10,7 +10,7 @@ namespace VELVERO.ViewModel;
 /// View model for the electricity resale screen. It holds the meter number, amount and customer
 /// mobile number bound from the page, and runs the sale.
 /// </summary>
-public class ResellerPageViewModel : BaseViewModel
+public class ResellerPageViewModel : BaseViewModel, INotifyPropertyChanged
 {
     
     private DatabaseHelper _databaseHelper;
