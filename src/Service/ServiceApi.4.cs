@@ -38,8 +38,7 @@ public partial class ServiceApi
         		});
         		
         		// The loading dialog stays up until the request completes. If PostAsync throws,
-        		// the outer catch runs and never calls HideLoading, so the dialog stays on screen
-        		// behind the alert.
+        		// the outer catch hides it before the alert.
         		var response = await httpClient.PostAsync(Constants.ApiShowmax+"buyShowmaxNoOtp", formContent);
         			UserDialogs.Instance.HideLoading();
         			
@@ -70,6 +69,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
 
     			await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
         	return new NoChallengeCard
@@ -127,6 +127,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
 
     			await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
         	return new ReturnShowmaxVoucher
@@ -186,6 +187,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
 
     			await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
         	return new ReturnShowmaxVoucher
@@ -242,6 +244,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
 
     			await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
         	return new NoChallengeCard
@@ -287,6 +290,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
     		await Application.Current.MainPage.DisplayAlert("","There was an error or with your request, please try again","ok");
         		return false;
     	}
@@ -350,7 +354,7 @@ public partial class ServiceApi
         				
         			// GetStringAsync throws on a non-success status, so error responses land in
         			// the catch and produce an empty Bill. Unlike the other methods, this path
-        			// shows no alert, and the loading dialog is left open.
+        			// shows no alert; the catch only hides the loading dialog.
         			var response = await httpClient.GetStringAsync(Constants.ApiAddress+"getBill");
         			UserDialogs.Instance.HideLoading();
         			
@@ -360,6 +364,7 @@ public partial class ServiceApi
         	 }
         	catch (Exception exceptionData)
         	{
+        		UserDialogs.Instance.HideLoading();
         		// An amount of 0 with a null friendlyDate signals "no bill data".
         		return new Bill
         		{
@@ -419,6 +424,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
     		await Application.Current.MainPage.DisplayAlert("","There was an error or with your request, please try again","ok");
     		ObservableCollection<InvestorEvent> noData = new ObservableCollection<InvestorEvent>();
     			InvestorEvent cookedData = new InvestorEvent{ title=""};
@@ -512,6 +518,7 @@ public partial class ServiceApi
     	 }
     	catch (Exception exceptionData)
     	{
+    		UserDialogs.Instance.HideLoading();
     		await Application.Current.MainPage.DisplayAlert("","There was an error with your request, please try again","ok");
     		return  new Stock
     					{
