@@ -46,12 +46,12 @@ public partial class UploadCompanyCertPage : ContentPage
         client.DefaultRequestHeaders.Add("SubscriberNumber", Settings.kycSubscriberNumber);
         client.DefaultRequestHeaders.Add("Face", "FRONT");
         var content = new MultipartFormDataContent { { new StringContent(base64), "ImageData" } };
-        UserDialogs.Instance.ShowLoading("Uploading...");
-        var response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", content);
-        UserDialogs.Instance.HideLoading();
-        string body = await response.Content.ReadAsStringAsync();
         try
         {
+            UserDialogs.Instance.ShowLoading("Uploading...");
+            var response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", content);
+            UserDialogs.Instance.HideLoading();
+            string body = await response.Content.ReadAsStringAsync();
             var result = JsonConvert.DeserializeObject<KYCSubscriber>(body);
             if (result != null)
             {
@@ -66,6 +66,7 @@ public partial class UploadCompanyCertPage : ContentPage
         }
         catch (Exception)
         {
+            UserDialogs.Instance.HideLoading();
             UserDialogs.Instance.Alert("Certificate was not uploaded, please try again", "Error", "Ok");
         }
     }

@@ -45,12 +45,12 @@ public partial class UploadPhotoPage : ContentPage
         client.DefaultRequestHeaders.Add("guardian", "true");
         client.DefaultRequestHeaders.Add("Face", "PHOTO");
         var content = new MultipartFormDataContent { { new StringContent(base64), "ImageData" } };
-        UserDialogs.Instance.ShowLoading("Uploading...");
-        var response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", content);
-        UserDialogs.Instance.HideLoading();
-        string body = await response.Content.ReadAsStringAsync();
         try
         {
+            UserDialogs.Instance.ShowLoading("Uploading...");
+            var response = await client.PostAsync(Constants.ApiAddress + "uploadOmang", content);
+            UserDialogs.Instance.HideLoading();
+            string body = await response.Content.ReadAsStringAsync();
             if (JsonConvert.DeserializeObject<KYCSubscriber>(body) != null)
                 UserDialogs.Instance.Alert(new AlertConfig().SetMessage("Photo was successfully uploaded")
                     .SetTitle("Success").SetOkText("Ok").SetAction(OkAction));
@@ -59,6 +59,7 @@ public partial class UploadPhotoPage : ContentPage
         }
         catch (Exception)
         {
+            UserDialogs.Instance.HideLoading();
             UserDialogs.Instance.Alert("Photo was not uploaded, please try again", "Error", "Ok");
         }
     }
