@@ -253,7 +253,7 @@ public partial class ConfirmOTPPage : ContentPage
         // checked below and overrides what this branch sets.
         if (!string.IsNullOrEmpty(e.OldTextValue) && e.OldTextValue.Length >= 1)
         {
-            if (e.OldTextValue.Length >= 4)
+            if (e.OldTextValue.Length >= 4 && !string.IsNullOrEmpty(e.NewTextValue))
             {
                 submitIdividualDetailsBtn.IsEnabled = true;
             }

@@ -37,7 +37,7 @@ public partial class ShowMaxPurchaseOTPPage : ContentPage, IModalPage
 
         if (!string.IsNullOrEmpty(e.OldTextValue) && e.OldTextValue.Length >= 1)
         {
-            if (e.OldTextValue.Length >= 4)
+            if (e.OldTextValue.Length >= 4 && !string.IsNullOrEmpty(e.NewTextValue))
             {
                 this.VerifyOTPBtn.IsEnabled = true;
                

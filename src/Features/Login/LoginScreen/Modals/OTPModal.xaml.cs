@@ -163,16 +163,15 @@ public partial class OTPModal : ContentPage, IModalPage
     }
 
     /// <summary>
-    /// The button is enabled only while the text has at least 4 characters; when NewTextValue is
-    /// empty, the OldTextValue branch alone decides, e.g. deleting "1234" down to "" leaves the
-    /// button enabled.
+    /// The button is enabled only while the text has at least 4 characters; deleting "1234" down
+    /// to "" leaves it disabled.
     /// </summary>
     private void OtpText_OnTextChanged(object sender, TextChangedEventArgs e)
     {
         VerifyOTPBtn.IsEnabled = false;
         if (!string.IsNullOrEmpty(e.OldTextValue) && e.OldTextValue.Length >= 1)
         {
-            if (e.OldTextValue.Length >= 4)
+            if (e.OldTextValue.Length >= 4 && !string.IsNullOrEmpty(e.NewTextValue))
             {
                 VerifyOTPBtn.IsEnabled = true;
             }

@@ -104,14 +104,14 @@ public partial class PurchaseOTP : ContentPage , IModalPage
     private void OtpText_OnTextChanged(object sender, TextChangedEventArgs e)
     {
         // The button starts disabled. A non-empty new text decides: 4 or more characters enables
-        // it. When the new text is empty, the old text's length decides instead.
+        // it. An empty new text leaves it disabled.
         VerifyOTPBtn.IsEnabled = false;
 
         if (!string.IsNullOrEmpty(e.OldTextValue))
         {
             if (e.OldTextValue.Length >= 1)
             {
-                if (e.OldTextValue.Length >= 4)
+                if (e.OldTextValue.Length >= 4 && !string.IsNullOrEmpty(e.NewTextValue))
                 {
                     VerifyOTPBtn.IsEnabled = true;
                 }
