@@ -15,7 +15,7 @@ namespace VELVERO.Service
 {
     public partial class ServiceApi
     {
-#if false // CancelSmegaRegistrationTask stands in ServiceApi.3.cs too; that copy is the one built
+#if false // CancelSmegaRegistrationTask stands in ServiceApi.RegistrationAndPayments.cs too; that copy is the one built
         /// <summary>
         /// Calls cancelSmegaRegistration for the stored KYC subscriber number and returns the JSON
         /// string the server sends. Any failure, whether the request or parsing, gives back an
