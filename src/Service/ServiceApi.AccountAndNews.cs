@@ -268,9 +268,9 @@ namespace VELVERO.Service
             {
                 try
                 {
-                    HttpClientHandler insecureHandler = new HttpClientHandler();
+                    HttpClientHandler handler = new HttpClientHandler();
 
-                    using (var client = new HttpClient(insecureHandler))
+                    using (var client = new HttpClient(handler))
                     {
                         client.DefaultRequestHeaders.UserAgent.Clear();
                         client.DefaultRequestHeaders.Add("sessionId", Settings.sessionId);
@@ -365,9 +365,9 @@ namespace VELVERO.Service
             {
                 try
                 {
-                    HttpClientHandler insecureHandler = new HttpClientHandler();
+                    HttpClientHandler handler = new HttpClientHandler();
 
-                    using (var client = new HttpClient(insecureHandler))
+                    using (var client = new HttpClient(handler))
                     {
                         client.DefaultRequestHeaders.UserAgent.Clear();
                         client.DefaultRequestHeaders.Add("sessionId", Settings.sessionId);

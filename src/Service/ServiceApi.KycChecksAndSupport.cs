@@ -79,12 +79,12 @@ namespace VELVERO.Service
                 UserDialogs.Instance.HideLoading();
                 // Placeholder result: id 0 and an empty subscriberNumber mark a failed
                 // verification.
-                var kkk = new VerifyKYCResponse()
+                var placeholder = new VerifyKYCResponse()
                 {
                     id = 0,
                     subscriberNumber = "",
                 };
-                return kkk;
+                return placeholder;
             }
 
             
@@ -129,7 +129,7 @@ namespace VELVERO.Service
 
                 // Placeholder for failures: null identifiers and active false mark the session as
                 // unusable.
-                var kkk = new SubscriberSessionData()
+                var placeholder = new SubscriberSessionData()
                 {
                     id = null,
                     subscriberId = null,
@@ -137,7 +137,7 @@ namespace VELVERO.Service
                     active = false,
 
                 };
-                return kkk;
+                return placeholder;
             }
 
             
@@ -400,9 +400,9 @@ namespace VELVERO.Service
                 // dismisses it.
                 await Application.Current.MainPage.DisplayAlert("", "There was an error with your request, please try again", "ok");
                 // A null url is the marker callers can check for a failed recharge.
-                var qac = new RechargeResult()
+                var placeholder = new RechargeResult()
                 {url=null };
-                return qac; 
+                return placeholder; 
             }
         }
 
@@ -451,7 +451,7 @@ namespace VELVERO.Service
                     // Parse failures are logged to the console without an alert, unlike the outer
                     // catch.
                     Console.WriteLine(ex);
-                    var kkk = new AccountSession()
+                    var placeholder = new AccountSession()
                     {
                         SessionId = null,
                         PhoneNumber = null,
@@ -459,7 +459,7 @@ namespace VELVERO.Service
 
                     };
 
-                    return kkk;
+                    return placeholder;
                 }
 
                
@@ -470,14 +470,14 @@ namespace VELVERO.Service
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                 // Same placeholder as the inner catch, so callers cannot tell a network error from
                 // a bad reply by the result alone.
-                var kkk = new AccountSession()
+                var placeholder = new AccountSession()
                 {
                     SessionId = null,
                     PhoneNumber = null,
 
 
                 };
-                return kkk;
+                return placeholder;
             }
         }
         /// <summary>
@@ -530,7 +530,7 @@ namespace VELVERO.Service
                     await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                     Console.WriteLine(ex);
                     // Null name and UIN mark a failed registration to the caller.
-                    var kkk = new KYCCompany()
+                    var placeholder = new KYCCompany()
                     {
                         CompanyName = null,
                         CompanyUIN = null
@@ -538,7 +538,7 @@ namespace VELVERO.Service
 
                     };
 
-                    return kkk;
+                    return placeholder;
                 }
 
                 
@@ -546,14 +546,14 @@ namespace VELVERO.Service
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                var kkk = new KYCCompany()
+                var placeholder = new KYCCompany()
                 {
                     CompanyName = null,
                     CompanyUIN = null
 
 
                 };
-                return kkk;
+                return placeholder;
 
             }
         }
@@ -599,27 +599,27 @@ namespace VELVERO.Service
                     Console.WriteLine(ex);
                     // Placeholder on failure: id 0 and an empty subscriberNumber, as in
                     // VerifyKYCOtpTask.
-                    var kkk = new VerifyKYCResp()
+                    var placeholder = new VerifyKYCResp()
                     {
                         id = 0,
                         subscriberNumber = "",
 
                     };
 
-                    return kkk;
+                    return placeholder;
                 }
 
             }
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                var kkk = new VerifyKYCResp()
+                var placeholder = new VerifyKYCResp()
                 {
                     id = 0,
                     subscriberNumber = "",
                 };
 
-                return kkk;
+                return placeholder;
 
             }
         }
@@ -665,30 +665,30 @@ namespace VELVERO.Service
                     Console.WriteLine(ex);
                     // A single blank entry stands in for the list so bound views still have an
                     // item; callers should check for an empty id.
-                    ObservableCollection<SupportType> ikkk = new ObservableCollection<SupportType>();
-                    var k = new SupportType()
+                    ObservableCollection<SupportType> placeholderList = new ObservableCollection<SupportType>();
+                    var blank = new SupportType()
                     {
                         id = "",
                         name = "",
 
                     };
-                    ikkk.Add(k);
-                    return ikkk;
+                    placeholderList.Add(blank);
+                    return placeholderList;
                 }
 
             }
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                ObservableCollection<SupportType> ikkk = new ObservableCollection<SupportType>();
-                var k = new SupportType()
+                ObservableCollection<SupportType> placeholderList = new ObservableCollection<SupportType>();
+                var blank = new SupportType()
                 {
                     id = "",
                     name = "",
 
                 };
-                ikkk.Add(k);
-                return ikkk;
+                placeholderList.Add(blank);
+                return placeholderList;
 
             }
         }
@@ -731,15 +731,15 @@ namespace VELVERO.Service
                     await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                     Console.WriteLine(ex);
                     // One placeholder case with an empty problem marks the failure.
-                    ObservableCollection<CaseData> ikkk = new ObservableCollection<CaseData>();
-                    var k = new CaseData()
+                    ObservableCollection<CaseData> placeholderList = new ObservableCollection<CaseData>();
+                    var blank = new CaseData()
                     {
                         problem = "",
 
 
                     };
-                    ikkk.Add(k);
-                    return ikkk;
+                    placeholderList.Add(blank);
+                    return placeholderList;
                 }
 
 
@@ -747,15 +747,15 @@ namespace VELVERO.Service
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                ObservableCollection<CaseData> ikkk = new ObservableCollection<CaseData>();
-                var k = new CaseData()
+                ObservableCollection<CaseData> placeholderList = new ObservableCollection<CaseData>();
+                var blank = new CaseData()
                 {
                     problem = "",
 
 
                 };
-                ikkk.Add(k);
-                return ikkk;
+                placeholderList.Add(blank);
+                return placeholderList;
 
             }
         }
@@ -797,15 +797,15 @@ namespace VELVERO.Service
                 {
                     await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                     Console.WriteLine(ex);
-                    ObservableCollection<SupportProblemData> ikkk = new ObservableCollection<SupportProblemData>();
-                    var k = new SupportProblemData()
+                    ObservableCollection<SupportProblemData> placeholderList = new ObservableCollection<SupportProblemData>();
+                    var blank = new SupportProblemData()
                     {
                         id ="",
                         name = "",
 
                     };
-                    ikkk.Add(k);
-                    return ikkk;
+                    placeholderList.Add(blank);
+                    return placeholderList;
                 }
 
                 
@@ -813,15 +813,15 @@ namespace VELVERO.Service
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                ObservableCollection<SupportProblemData> ikkk = new ObservableCollection<SupportProblemData>();
-                var k = new SupportProblemData()
+                ObservableCollection<SupportProblemData> placeholderList = new ObservableCollection<SupportProblemData>();
+                var blank = new SupportProblemData()
                 {
                     id = "",
                     name = "",
 
                 };
-                ikkk.Add(k);
-                return ikkk;
+                placeholderList.Add(blank);
+                return placeholderList;
 
             }
         }
@@ -929,7 +929,7 @@ namespace VELVERO.Service
                     await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
                     Console.WriteLine(ex);
                     // Null kin names mark a failed registration to the caller.
-                    var kkk = new SMEGAkyc()
+                    var placeholder = new SMEGAkyc()
                     {
                         KinFirstName = null,
                         KinLastName = null
@@ -937,21 +937,21 @@ namespace VELVERO.Service
 
                     };
 
-                    return kkk;
+                    return placeholder;
                 }
                 
             }
             catch (Exception ex)
             {
                 await Application.Current.MainPage.DisplayAlert("", "There was an error or with your request, please try again", "ok");
-                var kkk = new SMEGAkyc()
+                var placeholder = new SMEGAkyc()
                 {
                     KinFirstName = null,
                     KinLastName = null
 
 
                 };
-                return kkk;
+                return placeholder;
 
             }
         }

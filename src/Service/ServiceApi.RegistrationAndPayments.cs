@@ -67,9 +67,9 @@ namespace VELVERO.Service
 
 						// A null or empty body gives null rather than an exception, so this can
 						// return null instead of the "Failed" object.
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<SMEGAkycResponse>(ch);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<SMEGAkycResponse>(ch);
 
-						return challengeObject;
+						return reply;
 					}
 					catch (Exception e)
 					{
@@ -125,7 +125,7 @@ namespace VELVERO.Service
 
 					// GetStringAsync throws on a non-success status. Awaiting it then raises the
 					// error, which the outer catch turns into an alert and "false".
-					Task<string> stringTaskk = client.GetStringAsync(Constants.ApiAddress + "cancelSmega");
+					Task<string> responseTask = client.GetStringAsync(Constants.ApiAddress + "cancelSmega");
 
 					UserDialogs.Instance.HideLoading();
 
@@ -133,7 +133,7 @@ namespace VELVERO.Service
 
 
 					// Awaiting frees the calling thread until the request completes.
-					string openIdMsisdnResponse = await stringTaskk;
+					string responseBody = await responseTask;
 
 					try
 
@@ -141,9 +141,9 @@ namespace VELVERO.Service
 
 						// The body must be a JSON string value. Any other shape lands in the catch
 						// and yields "false" with no alert.
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(openIdMsisdnResponse);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(responseBody);
 
-						return challengeObject;
+						return reply;
 					}
 					catch (Exception e)
 					{
@@ -218,15 +218,15 @@ namespace VELVERO.Service
 
 					HttpResponseMessage result = await client.PostAsync(Constants.ApiAddress + "citizen", content);
 
-					string openIdMsisdnResponse = await result.Content.ReadAsStringAsync();
+					string responseBody = await result.Content.ReadAsStringAsync();
 
 					try
 
 					{
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriber>(openIdMsisdnResponse);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriber>(responseBody);
 
-						return challengeObject;
+						return reply;
 					}
 					catch (Exception e)
 					{
@@ -307,10 +307,10 @@ namespace VELVERO.Service
 					{
 
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriber>(ch);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriber>(ch);
 
 
-						return challengeObject;
+						return reply;
 						
 
 					}
@@ -380,9 +380,9 @@ namespace VELVERO.Service
 
 					// There is no inner catch here. A parse failure goes to the outer catch and
 					// gives the same null-url result as a network failure.
-					var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<RechargeResult>(ch);
+					var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<RechargeResult>(ch);
 
-					return challengeObject;
+					return reply;
 
 
 
@@ -442,9 +442,9 @@ namespace VELVERO.Service
 
 
 
-					var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(ch);
+					var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(ch);
 
-					return challengeObject;
+					return reply;
 
 
 
@@ -505,24 +505,24 @@ namespace VELVERO.Service
 
 
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<AddOfferResult>(ch);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<AddOfferResult>(ch);
 
 						// If the body parsed to null, this access throws NullReferenceException.
 						// The catch below then shows the generic alert and returns wasAdded =
 						// false.
-						if (challengeObject.wasAdded == true)
+						if (reply.wasAdded == true)
 						{
 							// effectiveDate is appended as-is. A null value shows as an empty
 							// string.
-							await Application.Current.MainPage.DisplayAlert("Success", "Bundle offer added, effective date:" + challengeObject.effectiveDate, ("ok"));
+							await Application.Current.MainPage.DisplayAlert("Success", "Bundle offer added, effective date:" + reply.effectiveDate, ("ok"));
 
 						}
 						else
 						{
 
-							await Application.Current.MainPage.DisplayAlert("Error", (challengeObject.errorMessage), ("ok"));
+							await Application.Current.MainPage.DisplayAlert("Error", (reply.errorMessage), ("ok"));
 						}
-						return challengeObject;
+						return reply;
 
 					}
 
@@ -596,9 +596,9 @@ namespace VELVERO.Service
 
 
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(ch);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<string>(ch);
 
-						return challengeObject;
+						return reply;
 
 					}
 
@@ -661,22 +661,22 @@ namespace VELVERO.Service
 
 					// The number is appended to the path unencoded, so characters such as '/' or
 					// '?' would change the route.
-					Task<string> stringTaskk = client.GetStringAsync(Constants.ApiAddress + "retrieveKyc/" + Settings.kycSubscriberNumber);
+					Task<string> responseTask = client.GetStringAsync(Constants.ApiAddress + "retrieveKyc/" + Settings.kycSubscriberNumber);
 
 					UserDialogs.Instance.HideLoading();
 
 
 
 
-					string openIdMsisdnResponse = await stringTaskk;
+					string responseBody = await responseTask;
 
 					try
 
 					{
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriberObject>(openIdMsisdnResponse);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<KYCSubscriberObject>(responseBody);
 
-						return challengeObject;
+						return reply;
 					}
 					catch (Exception e)
 					{
@@ -730,22 +730,22 @@ namespace VELVERO.Service
 
 					UserDialogs.Instance.ShowLoading("Checking…");
 
-					Task<string> stringTaskk = client.GetStringAsync(Constants.ApiAddress + "retrieveFromC1/" + Settings.kycSubscriberNumber);
+					Task<string> responseTask = client.GetStringAsync(Constants.ApiAddress + "retrieveFromC1/" + Settings.kycSubscriberNumber);
 
 					UserDialogs.Instance.HideLoading();
 
 
 
 
-					string openIdMsisdnResponse = await stringTaskk;
+					string responseBody = await responseTask;
 
 					try
 
 					{
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<C1User>(openIdMsisdnResponse);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<C1User>(responseBody);
 
-						return challengeObject;
+						return reply;
 					}
 					catch (Exception e)
 					{
@@ -942,11 +942,11 @@ namespace VELVERO.Service
 
 					{
 
-						var challengeObject = Newtonsoft.Json.JsonConvert.DeserializeObject<NoChallengeCard>(ch);
+						var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<NoChallengeCard>(ch);
 						// A second hide after the one above. It has no further effect when the
 						// overlay is already closed.
 						UserDialogs.Instance.HideLoading();
-						return challengeObject;
+						return reply;
 
 					}
 

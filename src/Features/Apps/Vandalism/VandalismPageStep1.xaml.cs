@@ -193,7 +193,7 @@ public partial class VandalismPageStep1 : ContentPage
     }
 
 
-    private async void Button_OnClicked(object sedr, EventArgs e)
+    private async void Button_OnClicked(object sender, EventArgs e)
     {
         var clientHandler = new HttpClientHandler();
 

@@ -271,11 +271,11 @@ public class LoginPageViewModel : INotifyPropertyChanged
                                     // SingleOrDefault throws if more than one saved entry has this
                                     // number. The matching entry is replaced with fresh session
                                     // data.
-                                    AccountSession ak = msgSummary
+                                    AccountSession existing = msgSummary
                                         .SingleOrDefault(r => r.PhoneNumber == otpResult.subscriberId);
-                                    if (ak != null)
+                                    if (existing != null)
                                     {
-                                        msgSummary.Remove(ak);
+                                        msgSummary.Remove(existing);
                                     }
 
                                     var account = new AccountSession
