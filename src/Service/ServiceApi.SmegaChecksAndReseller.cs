@@ -43,7 +43,7 @@ namespace VELVERO.Service
                         // The body has to be a JSON string literal, for example "\"done\"" becomes
                         // done. A bare object or unquoted text fails to parse and ends in the
                         // empty-string return.
-                        return JsonConvert.DeserializeObject<string>(contents); ;
+                        return JsonConvert.DeserializeObject<string>(contents);
                     }
                     catch (Exception e)
                     {

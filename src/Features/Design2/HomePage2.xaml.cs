@@ -65,7 +65,7 @@ public partial class HomePage2 : FlyoutPage
     public void NavigateTo(ContentPage TargetPage)
     {
         // Unlike menu taps, this sets the page as Detail without a NavigationPage wrapper.
-        Detail = (Page)TargetPage;
+        Detail = TargetPage;
 
         Title = Detail.Title;
 	    IsPresented = false;

@@ -55,7 +55,7 @@ public partial class SelectedPackagePage : ContentPage
 
                     else
                     {
-                        await Navigation.PushAsync(new RedeemCampaignSuccessPage()); ;
+                        await Navigation.PushAsync(new RedeemCampaignSuccessPage());
                     }
 
 
@@ -101,7 +101,7 @@ public partial class SelectedPackagePage : ContentPage
 
                     else
                     {
-                        await Navigation.PushAsync(new RedeemSuccessPage()); ;
+                        await Navigation.PushAsync(new RedeemSuccessPage());
                     }
 
 

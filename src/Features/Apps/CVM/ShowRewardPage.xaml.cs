@@ -21,7 +21,7 @@ public partial class ShowRewardPage : ContentPage
 
     private async void Button_OnClicked(object sender, EventArgs e)
     {
-        CVMAssignRewardsResponse cvmClaimRewardsResponse = await _apiServices.GetAssignRewardsTask(SpinAndWin.programId); ;
+        CVMAssignRewardsResponse cvmClaimRewardsResponse = await _apiServices.GetAssignRewardsTask(SpinAndWin.programId);
         // An empty or null offerId is treated as a failed claim, and the user stays on this page
         // and can tap again.
         if (string.IsNullOrEmpty(cvmClaimRewardsResponse.offerId))

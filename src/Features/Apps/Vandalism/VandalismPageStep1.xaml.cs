@@ -154,7 +154,7 @@ public partial class VandalismPageStep1 : ContentPage
             {
         
                 content.Add(new StringContent(base64), "imageUrl");
-                var result = _ = await client.PostAsync(Constants.UploadImage + "reportVandalism", content);
+                var result = await client.PostAsync(Constants.UploadImage + "reportVandalism", content);
                 // The response is read whatever the status code is; it is parsed only on success.
                 var result1 = result.Content.ReadAsStringAsync().Result;
 
@@ -231,7 +231,7 @@ public partial class VandalismPageStep1 : ContentPage
 
                     var httpContent = new FormUrlEncodedContent(values);
 
-                    var result = _ = await client.PostAsync(Constants.ApiAddress + "addVandalismDetails", httpContent);
+                    var result = await client.PostAsync(Constants.ApiAddress + "addVandalismDetails", httpContent);
                     var result1 = await result.Content.ReadAsStringAsync();
 
                     UserDialogs.Instance.HideLoading();
@@ -290,7 +290,7 @@ public partial class VandalismPageStep1 : ContentPage
 
                     var httpContent = new FormUrlEncodedContent(values);
 
-                    var result = _ = await client.PostAsync(Constants.ApiAddress + "addVandalismDetails", httpContent);
+                    var result = await client.PostAsync(Constants.ApiAddress + "addVandalismDetails", httpContent);
                     var result1 = await result.Content.ReadAsStringAsync();
 
                     UserDialogs.Instance.HideLoading();

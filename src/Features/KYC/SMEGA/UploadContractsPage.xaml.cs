@@ -125,7 +125,7 @@ public partial class UploadContractPage : ContentPage
                     }
                     else
                     {
-                        UserDialogs.Instance.Alert(resultImageContent.ToString(), "Error", "Ok");
+                        UserDialogs.Instance.Alert(resultImageContent, "Error", "Ok");
                         var device = DeviceInfo.Manufacturer;
                         var os = DeviceInfo.Version;
 
@@ -152,7 +152,7 @@ public partial class UploadContractPage : ContentPage
                 }
                 catch (Exception e)
                 {
-                    UserDialogs.Instance.Alert(resultImageContent.ToString(), "Error", "Ok");
+                    UserDialogs.Instance.Alert(resultImageContent, "Error", "Ok");
                     var device = DeviceInfo.Manufacturer;
                     var os = DeviceInfo.Version;
 

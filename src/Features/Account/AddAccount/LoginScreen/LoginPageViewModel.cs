@@ -238,8 +238,7 @@ public class LoginPageViewModel : INotifyPropertyChanged
                 {           
                     try
                     {
-                    var sessionResult = await _apiServices.LoginAsync("267" + username, password);
-                    var otpResult = sessionResult;
+                    var otpResult = await _apiServices.LoginAsync("267" + username, password);
                     if (otpResult != null)
                     {
 

@@ -29,7 +29,7 @@ public partial class OTPModal : ContentPage, IModalPage
         _apiServices = new ServiceApi();
         BindingContext = ViewModel = new LoginPageViewModel();
         InitializeComponent();
-        CurrentChallege = wasSuccess; ;
+        CurrentChallege = wasSuccess;
     }
 
     public void Dismiss()

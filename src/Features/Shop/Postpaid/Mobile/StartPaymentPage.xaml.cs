@@ -137,7 +137,7 @@ public partial class StartPaymentPage : ContentPage
 
             // The old value is checked first and the new value second, so the new value's result
             // wins; each below-5 value also raises its own alert, so one edit can show two alerts.
-            if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
+            if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && tickImage == "File: Selected.png")
             {
                 if (double.Parse(e.OldTextValue, CultureInfo.InvariantCulture) >= 5)
                 {
@@ -149,7 +149,7 @@ public partial class StartPaymentPage : ContentPage
                     payBtn.IsEnabled = false;
                 }
             }
-            if (!string.IsNullOrEmpty(e.NewTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
+            if (!string.IsNullOrEmpty(e.NewTextValue) && e.NewTextValue.Length >= 1 && tickImage == "File: Selected.png")
             {
                 if (double.Parse(e.NewTextValue, CultureInfo.InvariantCulture) >= 5)
                 {
@@ -169,7 +169,7 @@ public partial class StartPaymentPage : ContentPage
             // set and the amount is at least 5.
             payBtn.IsEnabled = false;
 
-            if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
+            if (!string.IsNullOrEmpty(e.OldTextValue) && e.NewTextValue.Length >= 1 && tickImage == "File: Selected.png")
             {
                 if (double.TryParse(e.OldTextValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var oldAmount) && oldAmount >= 5)
                 {
@@ -180,7 +180,7 @@ public partial class StartPaymentPage : ContentPage
                     payBtn.IsEnabled = false;
                 }
             }
-            if (!string.IsNullOrEmpty(e.NewTextValue) && e.NewTextValue.Length >= 1 && tickImage.ToString() == "File: Selected.png")
+            if (!string.IsNullOrEmpty(e.NewTextValue) && e.NewTextValue.Length >= 1 && tickImage == "File: Selected.png")
             {
                 if (double.TryParse(e.NewTextValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var newAmount) && newAmount >= 5)
                 {

@@ -48,8 +48,7 @@ public partial class RechargePage
             paymentType = selectPaymentMethod.SelectedItem.ToString()
         };
 
-        var a = _apiServices.QuickRechargeTask(quicky);
-        NoChallengeCard getResult = await a;
+        NoChallengeCard getResult = await _apiServices.QuickRechargeTask(quicky);
 
         if (getResult.success)
         {
@@ -165,8 +164,7 @@ public partial class RechargePage
             amount = VoucherNumber.Text,
         };
 
-        var a = _apiServices.QuickVoucherRechargeTask(checkVoucherRecharge);
-        VoucherRechargeResult getResult = await a;
+        VoucherRechargeResult getResult = await _apiServices.QuickVoucherRechargeTask(checkVoucherRecharge);
 
         // Exactly one of the two alerts is shown, depending on wasRechargePerformed.
         if (getResult.wasRechargePerformed)
