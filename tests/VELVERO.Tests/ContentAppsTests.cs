@@ -6,7 +6,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Showmax (jobs 21, 22), Premier League (44) and investor relations (45).</summary>
+/// <summary>Showmax, Premier League and investor relations.</summary>
 [Collection("Phone")]
 public class ContentAppsTests
 {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 8–12 (balances, account details, profile photo, roaming, history) and the home screens' menus.</summary>
+/// <summary>Balances, account details, profile photo, roaming, history and the home screens' menus.</summary>
 [Collection("Phone")]
 public class HomeTests
 {

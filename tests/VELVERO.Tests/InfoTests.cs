@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 51–57: promotions, contact us, about, terms, privacy policy, the offline menu, external links.</summary>
+/// <summary>Promotions, contact us, about, terms, privacy policy, the offline menu, external links.</summary>
 [Collection("Phone")]
 public class InfoTests
 {

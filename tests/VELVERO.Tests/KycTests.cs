@@ -8,7 +8,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 29–35: the KYC menu of an agent (26771234567) and the numbers it registers.</summary>
+/// <summary>The KYC menu of an agent (26771234567) and the numbers it registers.</summary>
 [Collection("Phone")]
 public sealed class KycTests : IDisposable
 {
@@ -49,7 +49,7 @@ public sealed class KycTests : IDisposable
         phone.Tap(item);
     }
 
-    /// <summary>Job 29 up to the OTP page for the number being registered.</summary>
+    /// <summary>Up to the OTP page for the number being registered.</summary>
     void Number(string item, string number)
     {
         Menu(item);
@@ -64,7 +64,7 @@ public sealed class KycTests : IDisposable
         phone.Tap("Confirm OTP");
     }
 
-    /// <summary>Job 30: a citizen's bio form for 74123456, the Omang and birth date given.</summary>
+    /// <summary>A citizen's bio form for 74123456, the Omang and birth date given.</summary>
     void Citizen(string omang, string born = "1995-03-04")
     {
         Number("SIM", "74123456");
@@ -140,7 +140,7 @@ public sealed class KycTests : IDisposable
         Assert.IsType<SubscriberStartTabbedPage>(phone.Page);
     }
 
-    /// <summary>Job 31: both ID photos, then the declaration ticked and the signature saved.</summary>
+    /// <summary>Both ID photos, then the declaration ticked and the signature saved.</summary>
     void PhotosAndSignature()
     {
         phone.WaitFor("FRONT");
@@ -253,7 +253,7 @@ public sealed class KycTests : IDisposable
         Assert.IsType<SMEGAFORMPage>(phone.Page);
     }
 
-    /// <summary>Job 33: the company part of the bio page for 74123456, the company's name given.</summary>
+    /// <summary>The company part of the bio page for 74123456, the company's name given.</summary>
     string Company(string name)
     {
         Number("SIM", "74123456");

@@ -11,7 +11,7 @@ using AddAccountModel = VELVERO.Features.Account.AddAccount.LoginScreen.LoginPag
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 1–7: walkthrough, OTP login, password login, register, reset password, log out, add and switch accounts.</summary>
+/// <summary>Walkthrough, OTP login, password login, register, reset password, log out, add and switch accounts.</summary>
 [Collection("Phone")]
 public class LoginTests
 {

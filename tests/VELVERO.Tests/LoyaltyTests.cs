@@ -6,7 +6,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 36–43: the loyalty programme, from the Design-2 home (HomePage2), which a HUAWEI below 7 opens on a valid session.</summary>
+/// <summary>The loyalty programme, from the Design-2 home (HomePage2), which a HUAWEI below 7 opens on a valid session.</summary>
 [Collection("Phone")]
 public class LoyaltyTests
 {

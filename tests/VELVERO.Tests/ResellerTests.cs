@@ -5,7 +5,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 23–28: the electricity reseller area, from Home's shortcut and the bell.</summary>
+/// <summary>The electricity reseller area, from Home's shortcut and the bell.</summary>
 [Collection("Phone")]
 public class ResellerTests
 {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 13–20: bills, airtime and voucher recharge, bundles, Fast Connect, electricity, SMEGA.</summary>
+/// <summary>Bills, airtime and voucher recharge, bundles, Fast Connect, electricity, SMEGA.</summary>
 [Collection("Phone")]
 public class ShopTests
 {

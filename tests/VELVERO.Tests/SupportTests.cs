@@ -6,7 +6,7 @@ using Xunit;
 
 namespace VELVERO.Tests;
 
-/// <summary>Jobs 46–50: store locator, support chat, support cases, vandalism reports, speed test.</summary>
+/// <summary>Store locator, support chat, support cases, vandalism reports, speed test.</summary>
 [Collection("Phone")]
 public class SupportTests
 {
