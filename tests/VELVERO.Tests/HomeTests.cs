@@ -40,6 +40,12 @@ public class HomeTests
         phone.WaitFor("Unlimited Postpaid");
         State(phone).Core(State(phone).Find("26772345678")).Total = 80;
         Assert.Contains("P80.00", phone.Tap("pull to refresh"));
+
+        phone.SetInternet(false);
+        phone.Restart();
+        phone.Back();
+        phone.SetInternet(true);
+        Assert.DoesNotContain("[crash]", phone.Tap("pull to refresh"));
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public partial class HomePage2Detail : ContentPage
     public void Refresh()
     {
         // The spinner is cleared as soon as GetBalances returns.
-        vm.GetBalances();
+        vm?.GetBalances();
         pullToRefresh.IsRefreshing = false;
     }
     
