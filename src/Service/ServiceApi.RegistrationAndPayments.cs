@@ -867,7 +867,7 @@ namespace VELVERO.Service
 						new KeyValuePair<string, string>("description", vandalism.description),
 						new KeyValuePair<string, string>("imageUrl", vandalism.imageUrl)
 					});
-					HttpResponseMessage result = await client.PostAsync(Constants.ApiAddress + "payBill", content);
+					HttpResponseMessage result = await client.PostAsync(Constants.ApiAddress + "addVandalismDetails", content);
 
 					string ch = await result.Content.ReadAsStringAsync();
 					UserDialogs.Instance.HideLoading();

@@ -148,18 +148,11 @@ static class ShopApi
             return Card(c, s.NewPayment(new Payment { Number = me.Number, Kind = "BILL", Amount = amount, PaymentType = f["paymentTpe"] }));
         });
 
-        // Posted both as a bill payment and, by the app's vandalism method, with a report's fields.
         api.MapPost("payBill", async (HttpContext c) =>
         {
             var me = s.Me(c);
             if (me == null) return Http.Json(NoSession, 401);
             var f = await c.Form();
-            if (!string.IsNullOrEmpty(f["description"]))
-            {
-                var r = new Report { Id = "V-" + s.Next(), Number = me.Number, ImageUrl = f["imageUrl"], Latitude = f["latitude"], Longitude = f["longitude"], Description = f["description"], Submitted = true };
-                s.Reports.Insert(0, r);
-                return Http.Json(new { id = r.Id });
-            }
             var amount = Http.Amount(f["amount"]);
             if (me.Bill == null || amount <= 0) return Http.Json(new { paymentRequestId = (string)null });
             return Http.Json(new { paymentRequestId = s.NewPayment(new Payment { Number = me.Number, Kind = "BILL", Amount = amount, PaymentType = f["paymentType"] }).Id });
